@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no members of its own.
+/// </summary>
+public class AssetsManager : MonoBehaviour
+{
+    public AssetsManager()
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class EcoZoneDriveIn : EcoZone
+{
+	protected override void OnSetState ()
+	{
+		base.OnSetState();
+		
+		// On evaluation, lifting off the throttle succeeds. Otherwise the zone goes back to Active
+		// and is evaluated again on the next Evaluate, so it never fails here.
+		if (state == EcoZoneState.Evaluate) {
+			bool throttleDown = GameController.Instance.playerVehicle.ThrottleDown;
+			
+			if (!throttleDown) {
+				SetState( EcoZoneState.Success );
+			} else {
+				SetState( EcoZoneState.Active );
+			}
+		}
+	}
+}

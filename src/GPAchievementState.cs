@@ -1,0 +1,8 @@
+/// <summary>
+/// STATE_UNLOCKED is 0, so a default value reads as unlocked.
+/// </summary>
+public enum GPAchievementState {
+	STATE_UNLOCKED,
+	STATE_REVEALED,
+	STATE_HIDDEN
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// TYPE_STANDARD is 0 and is the default value.
+/// </summary>
+public enum GPAchievementType {
+	TYPE_STANDARD,
+	TYPE_INCREMENTAL
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Unknown is 0 and is the default value.
+/// </summary>
+public enum GoogleGender {
+	Unknown,
+	Male,
+	Female
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Library is 0 and is the default source.
+/// </summary>
+public enum ISN_ImageSource {
+	Library,
+	Album,
+	Camera
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class NativeBridge : MonoBehaviour {
+
+    public static void OpenAppUrl(string appUrl, string webUrl)
+    {
+
+    }
+
+    public static bool IsExternalMusicPlaying()
+    {
+        return false;
+    }
+
+}

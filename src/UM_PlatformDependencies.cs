@@ -1,0 +1,7 @@
+/// <summary>
+/// Android is 0 and is the default value.
+/// </summary>
+public enum UM_PlatformDependencies {
+	Android,
+	Amazon
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// TOP is 0 and is the default value.
+/// </summary>
+public enum iAdGravity {
+	TOP,
+	BOTTOM
+}
