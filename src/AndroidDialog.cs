@@ -8,6 +8,15 @@ public class AndroidDialog : AN_AndroidNativeAbstractAPI {
 
 
 	public delegate void OnComplete(AndroidDialog dialog); 
+	OnComplete onComplete;
+	public event System.Action<AndroidDialogResult> ActionComplete = delegate {};
+
+	public void OnDialogResult(AndroidDialogResult result) {
+		if (onComplete != null) {
+			onComplete(this);
+		}
+		ActionComplete(result);
+	}
 
 
 	/// <summary>

@@ -490,6 +490,7 @@ public class PlayerVehicle : Vehicle
     }
 
     private void HandleEventFillFuel(float amount) {
+        AddFuel(amount);
     }
 
     private float jumpForce;

@@ -31,6 +31,14 @@ public class RailroadCrossing : ChallengeAsset {
         }
     }
 
+    public override void OnPoolReturn() {
+        base.OnPoolReturn();
+        foreach (GameObject trainElement in trainElements) {
+            ObjectPoolManager.Instance.Return(trainElement);
+        }
+        trainElements.Clear();
+    }
+
     public override void SetSuccess() {
         base.SetSuccess();
         CancelInvoke("SetSignalLightsBlinking");

@@ -1,0 +1,6 @@
+public enum ChallengeType
+{
+    Undefined,
+    Intersection,
+    RailroadCrossing
+}

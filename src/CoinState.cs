@@ -1,0 +1,5 @@
+public enum CoinState
+{
+    Undefined,
+    Idle
+}

@@ -1,0 +1,10 @@
+public enum EcoZoneState
+{
+    Undefined,
+    Idle,
+    Active,
+    Evaluate,
+    Success,
+    Failure,
+    Inactive
+}

@@ -1,0 +1,7 @@
+public enum EcoZoneTriggerType
+{
+    Undefined,
+    OnEnter,
+    OnStay,
+    OnExit
+}

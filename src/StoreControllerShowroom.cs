@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class StoreController
+{
+    public GameObject _showroom;
+}

@@ -1,0 +1,7 @@
+// Stand-in for the game engine's MeshRenderer (UnityEngine).
+namespace UnityEngine
+{
+    public class MeshRenderer : Renderer
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the game engine's Space (UnityEngine).
+namespace UnityEngine
+{
+    public enum Space
+    {
+        World,
+        Self
+    }
+}
