@@ -38,7 +38,7 @@ public class GameSettings : MonoBehaviour {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         //load preferences
-        fixedFrameRate = bool.Parse(CryptoPlayerPrefs.GetString("frame_rate", bool.FalseString));
+        SaveBattery = bool.Parse(CryptoPlayerPrefs.GetString("frame_rate", bool.FalseString));
 
         if (Screen.width > Screen.height) {
             landscapeView = true;

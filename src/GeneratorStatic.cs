@@ -371,18 +371,17 @@ public class GeneratorStatic : MonoBehaviour
 
         if (Random.Range(0, 5) == 0)
         {
-            ptrack.AddPowerUp(ObjectPoolManager.Instance.Get("power_up", GetLanePoint(pstreet, 0.5f, -lane), Quaternion.identity, transform));
+            ptrack.AddPowerUp(ObjectPoolManager.Instance.Get("power_up", GetLanePoint(pstreet, 0.5f, -lane), Quaternion.identity, pstreet.transform));
         }
     }
 
     /// <summary>
-    /// A drive-through zone drawn on the street. Before the car's first update its SpeedMax is 0,
-    /// which a dynamic length divides by, so such zones keep their length.
+    /// A drive-through zone drawn on the street; on a plain street its start follows the car's speed.
     /// </summary>
     private EcoZone CreateEcoZoneMesh(StreetElement pstreet, float pstartTime, float pendTime, bool pslope)
     {
         EcoZoneMesh mesh = Tools.NewGameObject("EcoZone Mesh", pstreet.transform).AddComponent<EcoZoneMesh>();
-        mesh.Init(pstreet, pstartTime, pendTime, !pslope && GameController.Instance.playerVehicle.SpeedMax > 0);
+        mesh.Init(pstreet, pstartTime, pendTime, !pslope);
         mesh.Generate();
 
         if (pslope)

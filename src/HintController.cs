@@ -122,7 +122,7 @@ public class HintController : MonoBehaviour {
 			} else if(stepCount == 1 && actualStep == 1){
 				HandleEventShowHint("hint_2");
 				actualStep = 2;
-			} else if(PlayerProfile.Instance.DistanceCurrent == 70 || (stepCount == 2 && actualStep == 2)){
+			} else if((PlayerProfile.Instance.DistanceCurrent == 70 && actualStep < 3) || (stepCount == 2 && actualStep == 2)){
 				HandleEventShowHint("hint_3");
 				actualStep = 3;
 				stepCount = 3;
@@ -135,7 +135,7 @@ public class HintController : MonoBehaviour {
 				// be reached through step 4.
 				stepCount = 3;
 
-			} else if(PlayerProfile.Instance.DistanceCurrent == 215 || (stepCount == 4 && actualStep == 4)){
+			} else if((PlayerProfile.Instance.DistanceCurrent == 215 && actualStep < 5) || (stepCount == 4 && actualStep == 4)){
 				HandleEventShowHint("hint_5");
 				actualStep = 5;
 			}

@@ -54,7 +54,8 @@ public class TrackElementStatic : MonoBehaviour
             ObjectPoolManager.Instance.Return(coin.gameObject);
         }
 
-        if (objPowerUp)
+        // A power-up picked up went back to its pool and may belong to another piece by now.
+        if (objPowerUp && objPowerUp.transform.parent == transform)
         {
             ObjectPoolManager.Instance.Return(objPowerUp);
         }

@@ -201,8 +201,7 @@ public class VehicleEngine : MonoBehaviour {
     EmergencyStop();
 	}
   private void HandleEventSpeedBoost(float power) {
-    // This overwrites the ratio on the shared gear object, so the boosted gear keeps the top ratio
-    // after the boost ends.
+    // This overwrites the ratio on the shared gear object until the gearbox is reset for the next game.
     currentGear.GearRatio = gearbox.Gears[gearbox.Gears.Count - 1].GearRatio;
 
     rpmFactor = power;

@@ -55,8 +55,7 @@ public class VehicleGearbox : MonoBehaviour {
     return (currentGearId + 1 == gears.Count);
   }
   public void Reset() {
-    currentGear = gears[0];
-    currentGearId = currentGear.Id;
+    InitGears();
   }
 
   private bool Shift(int pgearId, bool pignoreClutch = false) {

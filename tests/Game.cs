@@ -26,11 +26,13 @@ public static class Game
             GameScenes.Register();
             Engine.LoadScene(0);
             Engine.Frame();
+            Engine.Frame();
             loaded = true;
         }
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);
         DebugSettings.Instance.NoTraffic = !ptraffic;
+        GameSettings.Instance.keyboardControls = false;
         GameController.Instance._OnButtonResetGame();
         Frames(2);
     }
