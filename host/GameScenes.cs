@@ -380,14 +380,13 @@ public static class GameScenes
         new GameObject("ObjectPoolManager").AddComponent<ObjectPoolManager>();
         new GameObject("PrefabManager").AddComponent<PrefabManager>();
         new GameObject("FastPoolTools").AddComponent<FastPoolTools>();
-        new GameObject("GameController").AddComponent<GameController>().aryVehicles = cars;
-        new GameObject("GeneratorStatic").AddComponent<GeneratorStatic>();
-
         SceneController scene = new GameObject("SceneController").AddComponent<SceneController>();
         scene.sunLight = Obj("Sun", scene.transform).AddComponent<Light>();
         AddSceneSettings(scene, SceneryType.Forest, new Color(0.55f, 0.7f, 0.55f), 0.8f);
         AddSceneSettings(scene, SceneryType.Country, new Color(0.75f, 0.8f, 0.6f), 0.9f);
         AddSceneSettings(scene, SceneryType.Village, new Color(0.8f, 0.75f, 0.7f), 1f);
+        new GameObject("GameController").AddComponent<GameController>().aryVehicles = cars;
+        new GameObject("GeneratorStatic").AddComponent<GeneratorStatic>();
 
         GameObject mainCamera = new GameObject("Main Camera");
         mainCamera.tag = "MainCamera";

@@ -12,6 +12,7 @@ public class PlayerCollider : MonoBehaviour {
 
     private void Awake () {
         EventManager.EventEmergencyStopDone += HandleEventEmergencyStopDone;
+        GameController.EventResetGame += HandleEventEmergencyStopDone;
         playerVehicle = transform.root.GetComponent<PlayerVehicle>();
     }
 

@@ -22,13 +22,15 @@ public class MenuTests
         Game.Frames(1);
         Assert.Equal(TextManager.Get("hint_3"), hints.labelHintText.text);
         Assert.True(PlayerProfile.Instance.DistanceCurrent < 70);
-        Drive(150);
+        string shown = Game.Output(() => Drive(150));
         Assert.Equal(TextManager.Get("hint_4"), hints.labelHintText.text);
+        Assert.Single(shown.Split('\n'), line => line == "[sound] ui_ok");
         LaneSwipe(400f, 200f);
         Assert.Equal(TextManager.Get("hint_5"), hints.labelHintText.text);
         Assert.True(PlayerProfile.Instance.DistanceCurrent < 215);
-        Drive(300);
+        shown = Game.Output(() => Drive(300));
         Assert.Equal(TextManager.Get("hint_6"), hints.labelHintText.text);
+        Assert.Single(shown.Split('\n'), line => line == "[sound] ui_ok");
         Drive(375);
         Assert.Equal("true", CryptoPlayerPrefs.GetString("hints_played", ""));
 

@@ -30,7 +30,8 @@ public class PowerUpTests
             EventManager.EventPickupPowerUp -= handler;
         }
 
-        float ratio = car.Gearbox.CurrentGear.GearRatio;
+        VehicleGearboxGear boosted = car.Gearbox.CurrentGear;
+        float ratio = boosted.GearRatio;
         try
         {
             float speed = car.Speed;
@@ -41,7 +42,9 @@ public class PowerUpTests
         }
         finally
         {
-            car.Gearbox.CurrentGear.GearRatio = ratio;
+            GameController.Instance._OnButtonResetGame();
+            Assert.Equal(ratio, boosted.GearRatio);
+            Drive();
         }
 
         Assert.Contains("[sound] coin_multiplier", Use(PowerUpType.CoinMultiplier));
