@@ -1,13 +1,8 @@
-// Stand-in for the game engine's Animator (UnityEngine): the state played and the parameters set,
-// no animation.
-using System.Collections.Generic;
-
+// Stand-in for the game engine's Animator (UnityEngine): the state played, no animation.
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
         public string currentState { get; private set; }
 
         public void Play(string pstateName) { currentState = pstateName; }
@@ -16,12 +11,6 @@ namespace UnityEngine
 
         public void SetTime(double ptime) { }
 
-        public void SetBool(string pname, bool pvalue) { bools[pname] = pvalue; }
-
-        public bool GetBool(string pname)
-        {
-            bool v;
-            return bools.TryGetValue(pname, out v) && v;
-        }
+        public void SetBool(string pname, bool pvalue) { }
     }
 }

@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
-
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public static Camera main

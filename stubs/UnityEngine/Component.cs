@@ -21,11 +21,7 @@ namespace UnityEngine
             set { go.tag = value; }
         }
 
-        public bool CompareTag(string ptag) { return go.tag == ptag; }
-
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-
-        public Component GetComponent(System.Type ptype) { return go.GetComponent(ptype); }
 
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 

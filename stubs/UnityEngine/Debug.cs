@@ -7,8 +7,6 @@ namespace UnityEngine
 
         public static void Log(object pmessage) { System.Console.WriteLine(pmessage); }
 
-        public static void LogWarning(object pmessage) { System.Console.WriteLine("[warning] " + pmessage); }
-
         public static void LogError(object pmessage) { System.Console.WriteLine("[error] " + pmessage); }
     }
 }

@@ -392,11 +392,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.target == (object)ptarget && (pmethod == null || i.method == pmethod));
         }
 
-        internal static bool IsInvoking(MonoBehaviour ptarget, string pmethod)
-        {
-            return invokes.Exists(i => i.target == (object)ptarget && i.method == pmethod);
-        }
-
         private static void RunInvokes()
         {
             foreach (InvokeCall i in invokes.ToArray())

@@ -44,8 +44,6 @@ namespace UnityEngine
             Engine.ActiveChanged(this, was);
         }
 
-        public bool CompareTag(string ptag) { return tag == ptag; }
-
         public static GameObject Find(string pname)
         {
             foreach (GameObject go in Engine.Objects)

@@ -21,14 +21,10 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode pkey) { return System.Array.IndexOf(keys, pkey) >= 0; }
 
-        public static bool GetKey(KeyCode pkey) { return GetKeyDown(pkey); }
-
         public static bool anyKey { get { return keys.Length > 0; } }
 
         public static Touch[] touches { get { return (Touch[])currentTouches.Clone(); } }
 
         public static int touchCount { get { return currentTouches.Length; } }
-
-        public static Touch GetTouch(int pindex) { return currentTouches[pindex]; }
     }
 }

@@ -1,9 +1,7 @@
-// Stand-in for the game engine's Light (UnityEngine): plain state.
+// Stand-in for the game engine's Light (UnityEngine): nothing is lit here.
 namespace UnityEngine
 {
     public class Light : Behaviour
     {
-        public Color color = Color.white;
-        public float intensity = 1f;
     }
 }

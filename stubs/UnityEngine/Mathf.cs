@@ -17,16 +17,11 @@ namespace UnityEngine
         public static float Max(float pa, float pb) { return pa > pb ? pa : pb; }
         public static int Max(int pa, int pb) { return pa > pb ? pa : pb; }
         public static float Sqrt(float pf) { return (float)Math.Sqrt(pf); }
-        public static float Sin(float pf) { return (float)Math.Sin(pf); }
-        public static float Cos(float pf) { return (float)Math.Cos(pf); }
         public static float Atan2(float py, float px) { return (float)Math.Atan2(py, px); }
         public static float Sign(float pf) { return pf >= 0f ? 1f : -1f; }
         public static float Round(float pf) { return (float)Math.Round(pf); }
-        public static int RoundToInt(float pf) { return (int)Math.Round(pf); }
-        public static int FloorToInt(float pf) { return (int)Math.Floor(pf); }
         public static float Repeat(float pt, float plength) { return Clamp(pt - (float)Math.Floor(pt / plength) * plength, 0f, plength); }
         public static float PingPong(float pt, float plength) { pt = Repeat(pt, plength * 2f); return plength - Abs(pt - plength); }
-        public static bool Approximately(float pa, float pb) { return Abs(pb - pa) < Max(1E-06f * Max(Abs(pa), Abs(pb)), 1E-45f * 8f); }
 
         public static float Clamp(float pvalue, float pmin, float pmax)
         {

@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public void CancelInvoke(string pmethodName) { Engine.CancelInvoke(this, pmethodName); }
 
-        public bool IsInvoking(string pmethodName) { return Engine.IsInvoking(this, pmethodName); }
-
         public Coroutine StartCoroutine(IEnumerator proutine) { return Engine.StartCoroutine(this, proutine); }
 
         public void StopCoroutine(Coroutine proutine) { if (proutine != null) proutine.stopped = true; }

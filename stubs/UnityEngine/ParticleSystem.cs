@@ -34,11 +34,9 @@ namespace UnityEngine
 
         public bool isPaused { get; private set; }
 
-        public int particleCount { get; private set; }
-
         public EmissionModule emission { get { return new EmissionModule { system = this }; } }
 
-        public void Emit(int pcount) { particleCount += pcount; }
+        public void Emit(int pcount) { }
 
         public void Play()
         {
@@ -56,6 +54,6 @@ namespace UnityEngine
             isPaused = true;
         }
 
-        public void Clear() { particleCount = 0; }
+        public void Clear() { }
     }
 }

@@ -29,8 +29,6 @@ namespace UnityEngine
             ignored[player2, player1] = pignore;
         }
 
-        public static bool GetIgnoreLayerCollision(int player1, int player2) { return ignored[player1, player2]; }
-
         public static bool Raycast(Ray pray, out RaycastHit phitInfo, float pmaxDistance, int playerMask)
         {
             phitInfo = new RaycastHit();

@@ -46,14 +46,6 @@ namespace UnityEngine
 
         public static void SetInt(string pkey, int pvalue) { Set(pkey, 'i', pvalue.ToString(CultureInfo.InvariantCulture)); }
 
-        public static float GetFloat(string pkey, float pdefault = 0f)
-        {
-            string v = Get(pkey, 'f');
-            return v == null ? pdefault : float.Parse(v, CultureInfo.InvariantCulture);
-        }
-
-        public static void SetFloat(string pkey, float pvalue) { Set(pkey, 'f', pvalue.ToString("R", CultureInfo.InvariantCulture)); }
-
         public static string GetString(string pkey, string pdefault = "")
         {
             return Get(pkey, 's') ?? pdefault;
@@ -62,12 +54,6 @@ namespace UnityEngine
         public static void SetString(string pkey, string pvalue) { Set(pkey, 's', pvalue); }
 
         public static bool HasKey(string pkey) { return values.ContainsKey(pkey); }
-
-        public static void DeleteKey(string pkey)
-        {
-            values.Remove(pkey);
-            Save();
-        }
 
         public static void DeleteAll()
         {

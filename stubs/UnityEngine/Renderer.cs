@@ -14,12 +14,6 @@ namespace UnityEngine
 
         public bool receiveShadows { get; set; } = true;
 
-        public Material sharedMaterial
-        {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set { sharedMaterials = new[] { value }; }
-        }
-
         public Material[] sharedMaterials
         {
             get { return (Material[])m_Materials.Clone(); }

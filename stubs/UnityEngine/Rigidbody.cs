@@ -6,14 +6,7 @@ namespace UnityEngine
         public bool useGravity = true;
         public bool isKinematic;
         public CollisionDetectionMode collisionDetectionMode;
-        public Vector3 velocity;
 
-        public void AddExplosionForce(float pexplosionForce, Vector3 pexplosionPosition, float pexplosionRadius)
-        {
-            if (isKinematic)
-                return;
-            Vector3 d = transform.position - pexplosionPosition;
-            velocity += (d.sqrMagnitude > 0f ? d.normalized : Vector3.up) * pexplosionForce;
-        }
+        public void AddExplosionForce(float pexplosionForce, Vector3 pexplosionPosition, float pexplosionRadius) { }
     }
 }
