@@ -64,7 +64,8 @@ public class PluginResultTests
         Assert.True(scores.isSucceeded);
         Assert.Null(scores.Error);
         Assert.Equal(100, scores.Progress);
-        Assert.NotNull(scores.Leaderboard);
+        Assert.Equal(2, scores.Leaderboard.scores.Count);
+        Assert.Empty(failed.Leaderboard.scores);
         Assert.False(failed.isSucceeded);
         Assert.Equal("not signed in", failed.Error);
         Assert.Equal(100, failed.Progress);

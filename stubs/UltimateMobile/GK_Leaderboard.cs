@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class GK_Leaderboard {
 
-	List<GK_Score> scores = new List<GK_Score>();
+	public List<GK_Score> scores = new List<GK_Score>();
 
 	public void addScore(GK_Score pscore) {
 		scores.Add(pscore);
