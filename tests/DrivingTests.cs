@@ -192,7 +192,7 @@ public class DrivingTests
         Game.New();
         StartAtRest();
         PlayerVehicle car = Game.Car;
-        TrafficVehicle van = PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_VAN, 1);
+        TrafficVehicle van = Game.PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_VAN, 1);
         van.SetActive(false);
         int stops = 0;
         EventManager.Ehdl count = () => stops++;
@@ -249,7 +249,7 @@ public class DrivingTests
     {
         Game.New();
         StartAtRest();
-        PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_VAN, 0).SetActive(false);
+        Game.PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_VAN, 0).SetActive(false);
         int stops = 0;
         EventManager.Ehdl count = () => stops++;
         EventManager.EventEmergencyStop += count;
@@ -258,7 +258,7 @@ public class DrivingTests
         EventManager.Call_EventCrash();
 
         GameController.Instance._OnButtonRestartGame();
-        TrafficVehicle van = PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_VAN, 1);
+        TrafficVehicle van = Game.PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_VAN, 1);
         van.SetActive(false);
         Game.Pedal(1f);
         Assert.True(Game.Until(() => GameController.Instance.GameOverState == GameOverState.Crash, 300));
@@ -350,14 +350,5 @@ public class DrivingTests
         Game.Frames(1);
         Engine.AddTouch(new Touch { fingerId = 0, phase = TouchPhase.Ended, position = new Vector2(pto, 600f) });
         Game.Frames(1);
-    }
-
-    private static TrafficVehicle PlaceTraffic(int pid, int pstreet)
-    {
-        TrafficVehicle vehicle = FastPoolManager.FastInstantiate(pid, Vector3.zero, Quaternion.identity, null).GetComponent<TrafficVehicle>();
-        ((TrackFollowerTraffic)vehicle.trackFollower).Init(GeneratorStatic.Instance.StreetElements[pstreet]);
-        vehicle.trackFollower.SetLaneRight();
-        TrafficController.Instance.trafficVehicles.Add(vehicle);
-        return vehicle;
     }
 }

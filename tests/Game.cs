@@ -89,6 +89,18 @@ public static class Game
     }
 
     /// <summary>
+    /// A traffic vehicle from its pool at the start of street pstreet, in the right lane.
+    /// </summary>
+    public static TrafficVehicle PlaceTraffic(int pid, int pstreet)
+    {
+        TrafficVehicle vehicle = FastPoolManager.FastInstantiate(pid, Vector3.zero, Quaternion.identity, null).GetComponent<TrafficVehicle>();
+        ((TrackFollowerTraffic)vehicle.trackFollower).Init(GeneratorStatic.Instance.StreetElements[pstreet]);
+        vehicle.trackFollower.SetLaneRight();
+        TrafficController.Instance.trafficVehicles.Add(vehicle);
+        return vehicle;
+    }
+
+    /// <summary>
     /// What the game prints while paction runs.
     /// </summary>
     public static string Output(Action paction)

@@ -35,7 +35,7 @@ public class TrafficTests
     public void TheLeftLaneIsFastAndTractorsKeepRight()
     {
         Game.New(true);
-        TrafficVehicle smart = PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_SMART, 1);
+        TrafficVehicle smart = Game.PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_SMART, 1);
         float top = smart.trackFollower.TopSpeed;
         smart.trackFollower.SetLaneLeft();
         Assert.Equal(2f * top, smart.trackFollower.TopSpeed);
@@ -52,9 +52,9 @@ public class TrafficTests
     public void FasterTrafficFollowsASlowerCarThenOvertakesWithItsBlinker()
     {
         Game.New();
-        TrafficVehicle tractor = PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_TRACTOR, 1);
+        TrafficVehicle tractor = Game.PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_TRACTOR, 1);
         Game.Frames(120);
-        TrafficVehicle smart = PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_SMART, 1);
+        TrafficVehicle smart = Game.PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_SMART, 1);
         Assert.True(Game.Until(() => smart.overTake, 180));
         Game.Frames(1);
         Assert.True(smart.trackFollower.Speed < tractor.trackFollower.Speed);
@@ -72,7 +72,7 @@ public class TrafficTests
         StreetElement street = GeneratorStatic.Instance.StreetElements[1];
         RailroadCrossing crossing = ObjectPoolManager.Instance.Get("railroad_crossing", street.GetBezierPoint(0.25f), Quaternion.identity, null).GetComponent<RailroadCrossing>();
         crossing.trafficObstacle.SetActive(true);
-        TrafficVehicle smart = PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_SMART, 1);
+        TrafficVehicle smart = Game.PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_SMART, 1);
         Assert.True(Game.Until(() => !smart.isActive, 60));
         Game.Frames(30);
         Assert.True(smart.trackFollower.Speed < 0.1f);
@@ -88,7 +88,7 @@ public class TrafficTests
     {
         Game.New();
         List<StreetElement> streets = GeneratorStatic.Instance.StreetElements;
-        TrafficVehicle car = PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_SPORTSCAR, streets.Count - 1);
+        TrafficVehicle car = Game.PlaceTraffic(FastPoolTools.ID_TRAFFIC_VEHICLE_SPORTSCAR, streets.Count - 1);
         car.trackFollower.SetLaneLeft();
         Assert.True(Game.Until(() => !car.gameObject.activeSelf, 300));
         Assert.False(car.trackFollower.initialized);
@@ -195,15 +195,6 @@ public class TrafficTests
             vehicle.transform.position += Vector3.forward * 100f;
         }
         return names;
-    }
-
-    private static TrafficVehicle PlaceTraffic(int pid, int pstreet)
-    {
-        TrafficVehicle vehicle = FastPoolManager.FastInstantiate(pid, Vector3.zero, Quaternion.identity, null).GetComponent<TrafficVehicle>();
-        ((TrackFollowerTraffic)vehicle.trackFollower).Init(GeneratorStatic.Instance.StreetElements[pstreet]);
-        vehicle.trackFollower.SetLaneRight();
-        TrafficController.Instance.trafficVehicles.Add(vehicle);
-        return vehicle;
     }
 
     private static PickupCoin PlaceCoin(StreetElement pstreet, float pt, float plane)
