@@ -28,7 +28,6 @@ namespace UnityEngine
         }
 
         public static Color operator *(Color pa, float pb) { return new Color(pa.r * pb, pa.g * pb, pa.b * pb, pa.a * pb); }
-        public static Color operator +(Color pa, Color pb) { return new Color(pa.r + pb.r, pa.g + pb.g, pa.b + pb.b, pa.a + pb.a); }
         public static bool operator ==(Color pa, Color pb) { return pa.r == pb.r && pa.g == pb.g && pa.b == pb.b && pa.a == pb.a; }
         public static bool operator !=(Color pa, Color pb) { return !(pa == pb); }
 

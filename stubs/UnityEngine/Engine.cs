@@ -101,7 +101,6 @@ namespace UnityEngine
             inFrame = true;
             Time.deltaTime = pdeltaTime;
             Time.time += pdeltaTime;
-            Time.frameCount++;
             Input.NextFrame();
 
             RunStarts();

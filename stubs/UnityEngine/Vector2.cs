@@ -21,10 +21,7 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 pa, Vector2 pb) { return new Vector2(pa.x + pb.x, pa.y + pb.y); }
         public static Vector2 operator -(Vector2 pa, Vector2 pb) { return new Vector2(pa.x - pb.x, pa.y - pb.y); }
-        public static Vector2 operator -(Vector2 pa) { return new Vector2(-pa.x, -pa.y); }
         public static Vector2 operator *(Vector2 pa, float pd) { return new Vector2(pa.x * pd, pa.y * pd); }
-        public static Vector2 operator *(float pd, Vector2 pa) { return new Vector2(pa.x * pd, pa.y * pd); }
-        public static Vector2 operator /(Vector2 pa, float pd) { return new Vector2(pa.x / pd, pa.y / pd); }
         public static bool operator ==(Vector2 pa, Vector2 pb) { return (pa - pb).sqrMagnitude < 9.99999944E-11f; }
         public static bool operator !=(Vector2 pa, Vector2 pb) { return !(pa == pb); }
 

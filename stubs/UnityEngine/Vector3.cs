@@ -11,7 +11,6 @@ namespace UnityEngine
         public float z;
 
         public Vector3(float px, float py, float pz) { x = px; y = py; z = pz; }
-        public Vector3(float px, float py) { x = px; y = py; z = 0f; }
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
@@ -20,17 +19,9 @@ namespace UnityEngine
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
-        public float this[int pindex]
-        {
-            get { return pindex == 0 ? x : pindex == 1 ? y : z; }
-            set { if (pindex == 0) x = value; else if (pindex == 1) y = value; else z = value; }
-        }
-
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
         public Vector3 normalized { get { return Normalize(this); } }
-
-        public void Normalize() { this = Normalize(this); }
 
         public static Vector3 Normalize(Vector3 pvalue)
         {
@@ -74,7 +65,6 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 pa, Vector3 pb) { return new Vector3(pa.x + pb.x, pa.y + pb.y, pa.z + pb.z); }
         public static Vector3 operator -(Vector3 pa, Vector3 pb) { return new Vector3(pa.x - pb.x, pa.y - pb.y, pa.z - pb.z); }
-        public static Vector3 operator -(Vector3 pa) { return new Vector3(-pa.x, -pa.y, -pa.z); }
         public static Vector3 operator *(Vector3 pa, float pd) { return new Vector3(pa.x * pd, pa.y * pd, pa.z * pd); }
         public static Vector3 operator *(float pd, Vector3 pa) { return new Vector3(pa.x * pd, pa.y * pd, pa.z * pd); }
         public static Vector3 operator /(Vector3 pa, float pd) { return new Vector3(pa.x / pd, pa.y / pd, pa.z / pd); }
