@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +35,17 @@ public class StoreTests
         {
             StoreService.Instance.Answer(false, 0);
         }
+    }
+
+    [Fact]
+    public void OnlyATestCanMakeTheShopAnswerPaid()
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".json");
+        string output = Game.Host(prefs, "frames 2", "call StoreService.Answer true 0", "call StoreService.BuyWheels");
+        File.Delete(prefs);
+
+        Assert.Contains("[error] call StoreService.Answer true 0", output);
+        Assert.Contains(Failed(Strings.FAIL_PURCHASE), output);
     }
 
     private static string[] Labels()

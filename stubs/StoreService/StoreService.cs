@@ -21,7 +21,7 @@ public class StoreService {
 	/// <summary>
 	/// Sets how the next purchases are answered (for tests).
 	/// </summary>
-	public void Answer(bool presult, int phttpStatus) {
+	internal void Answer(bool presult, int phttpStatus) {
 		answerResult = presult;
 		answerHttpStatus = phttpStatus;
 	}
