@@ -565,6 +565,7 @@ public static class GameScenes
         toggle.spriteToggle = Sprite("Toggle", toggle.transform);
         toggle.toggleOffsetOn = 20f;
         toggle.toggleOffsetOff = -20f;
+        toggle.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => GameSettings.Instance.SaveBattery = toggle.value));
 
         Transform game = Obj("Game", root.transform).transform;
         GameObject throttle = Obj("Throttle", game);

@@ -112,13 +112,17 @@ public class MenuTests
     }
 
     [Fact]
-    public void SaveBatteryHoldsThirtyFramesIsStoredAndAppliedAtTheNextStart()
+    public void TheSaveBatterySwitchHoldsThirtyFramesIsStoredAndAppliedAtTheNextStart()
     {
         Game.New();
         GameSettings settings = GameSettings.Instance;
+        UIToggleSwitch toggle = UnityEngine.Object.FindObjectOfType<UIToggleSwitch>();
 
-        settings.SaveBattery = true;
+        Tap(toggle.gameObject);
+        Game.Frames(60);
+        Assert.True(settings.SaveBattery);
         Assert.Equal(30, Application.targetFrameRate);
+        Assert.Equal(toggle.toggleOffsetOn, toggle.spriteToggle.transform.localPosition.x, 1);
         Application.targetFrameRate = -1;
         GameObject restart = new GameObject("NextStart");
         GameSettings restarted = restart.AddComponent<GameSettings>();
@@ -127,13 +131,23 @@ public class MenuTests
         Assert.True(restarted.SaveBattery);
         Assert.Equal(30, Application.targetFrameRate);
 
-        settings.SaveBattery = false;
+        Tap(toggle.gameObject);
+        Game.Frames(60);
+        Assert.False(settings.SaveBattery);
         Assert.Equal(-1, Application.targetFrameRate);
         Assert.Equal(bool.FalseString, CryptoPlayerPrefs.GetString("frame_rate", ""));
+        Assert.Equal(toggle.toggleOffsetOff, toggle.spriteToggle.transform.localPosition.x, 1);
+    }
+
+    private static void Tap(GameObject pwidget)
+    {
+        pwidget.SendMessage("OnPress", true);
+        pwidget.SendMessage("OnPress", false);
+        pwidget.SendMessage("OnClick");
     }
 
     [Fact]
-    public void InputScreenShapeToggleAndSmallScreensAreDetected()
+    public void InputScreenShapeAndSmallScreensAreDetected()
     {
         Game.New();
         GameSettings settings = GameSettings.Instance;
@@ -143,17 +157,6 @@ public class MenuTests
         Touch(0, TouchPhase.Began, 10f, 10f);
         Game.Frames(1);
         Assert.False(settings.keyboardControls);
-
-        UIToggleSwitch toggle = UnityEngine.Object.FindObjectOfType<UIToggleSwitch>();
-        toggle.SendMessage("OnPress", true);
-        toggle.SendMessage("OnPress", false);
-        Game.Frames(60);
-        Assert.True(toggle.value);
-        Assert.Equal(toggle.toggleOffsetOn, toggle.spriteToggle.transform.localPosition.x, 1);
-        toggle.SendMessage("OnPress", true);
-        Game.Frames(60);
-        Assert.False(toggle.value);
-        Assert.Equal(toggle.toggleOffsetOff, toggle.spriteToggle.transform.localPosition.x, 1);
 
         Assert.Equal(1f, Scaled(720, 1280));
         Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<TerrainElementStatic>(), t => t.models.Exists(m => m.Find("left_model") != null));
