@@ -224,6 +224,8 @@ public class GeneratorStatic : MonoBehaviour
     #region Planning
     private void PlanStage()
     {
+        // the bridge pools hold two of each piece, so a bridge stage never follows another
+        bool afterBridge = planScenery == SceneryType.Bridge;
         planStage++;
         SceneController.Instance.SetRandomScenery(planStage);
         planScenery = SceneController.Instance.Scenery;
@@ -232,7 +234,7 @@ public class GeneratorStatic : MonoBehaviour
         {
             planScenery = SceneryType.GasStation;
         }
-        else if (planStage > 0 && Random.Range(0, 5) == 0)
+        else if (planStage > 0 && Random.Range(0, 5) == 0 && !afterBridge)
         {
             planScenery = SceneryType.Bridge;
         }

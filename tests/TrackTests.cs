@@ -50,7 +50,7 @@ public class TrackTests
     }
 
     /// <summary>
-    /// Walks the player piece by piece along 100 pieces, as TrackFollowerPlayer does at the end of
+    /// Walks the player piece by piece along 600 pieces, as TrackFollowerPlayer does at the end of
     /// each curve.
     /// </summary>
     [Fact]
@@ -65,7 +65,7 @@ public class TrackTests
         HashSet<System.Type> zones = new HashSet<System.Type>();
         int stage = 0, coins = 0, powerUps = 0;
         follower.Init(street);
-        for (int i = 0; i < 100; i++)
+        for (int i = 0; i < 600; i++)
         {
             street = generator.GetNextStreetElement(street);
             follower.initialized = false;
@@ -78,6 +78,7 @@ public class TrackTests
             Assert.True(street.Bezier.GetDirection(0f).z > -0.01f);
             if (generator.Stage != stage)
             {
+                Assert.False(last.scenery == SceneryType.Bridge && track.scenery == SceneryType.Bridge);
                 Assert.Equal(++stage, generator.Stage);
                 Assert.Equal(TerrainType.Transition_Out, last.terrainType);
                 Assert.Equal(TerrainType.Transition_In, track.terrainType);
