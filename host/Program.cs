@@ -44,6 +44,7 @@ public static class Program
                 Console.WriteLine("[error] " + line + ": " + (e.InnerException ?? e).Message);
             }
         }
+        Engine.Quit();
         return 0;
     }
 

@@ -20,7 +20,6 @@ namespace UnityEngine
                     case "de": return SystemLanguage.German;
                     case "fr": return SystemLanguage.French;
                     case "it": return SystemLanguage.Italian;
-                    case "es": return SystemLanguage.Spanish;
                     default: return SystemLanguage.Unknown;
                 }
             }

@@ -33,12 +33,6 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
-        public void SendMessage(string pmethodName) { go.SendMessage(pmethodName); }
-
         public void SendMessage(string pmethodName, SendMessageOptions poptions) { go.SendMessage(pmethodName, poptions); }
-
-        public void SendMessage(string pmethodName, object pvalue) { go.SendMessage(pmethodName, pvalue); }
-
-        public void SendMessage(string pmethodName, object pvalue, SendMessageOptions poptions) { go.SendMessage(pmethodName, pvalue, poptions); }
     }
 }

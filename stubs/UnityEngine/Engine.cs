@@ -29,7 +29,7 @@ namespace UnityEngine
         private static readonly HashSet<Behaviour> started = new HashSet<Behaviour>();
         private static readonly List<InvokeCall> invokes = new List<InvokeCall>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+        private static readonly List<KeyValuePair<GameObject, float>> destroys = new List<KeyValuePair<GameObject, float>>();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         private static List<GameObject> building;
         private static int pendingScene = -1;
@@ -42,11 +42,7 @@ namespace UnityEngine
 
         public static void LoadScene(int pbuildIndex)
         {
-            foreach (GameObject go in Objects.ToArray())
-            {
-                if (go.transform.parent == null && !go.dontDestroyOnLoad)
-                    DestroyNow(go);
-            }
+            DestroyRoots(false);
             building = new List<GameObject>();
             scenes[pbuildIndex]();
             List<GameObject> built = building;
@@ -60,6 +56,11 @@ namespace UnityEngine
                 }
             }
         }
+
+        /// <summary>
+        /// The end of the program: every object is destroyed, as the engine does when the application ends.
+        /// </summary>
+        public static void Quit() { DestroyRoots(true); }
 
         public static void RegisterResource(string ppath, Object passet) { Resources[ppath] = passet; }
 
@@ -297,23 +298,20 @@ namespace UnityEngine
         {
             if ((object)pobject == null || pobject.destroyed)
                 return;
-            if (pobject is GameObject || pobject is Component)
-                destroys.Add(new KeyValuePair<Object, float>(pobject, Time.time + pdelay));
+            if (pobject is GameObject)
+                destroys.Add(new KeyValuePair<GameObject, float>((GameObject)pobject, Time.time + pdelay));
             else
                 pobject.destroyed = true;
         }
 
         private static void RunDestroys()
         {
-            foreach (KeyValuePair<Object, float> d in destroys.ToArray())
+            foreach (KeyValuePair<GameObject, float> d in destroys.ToArray())
             {
                 if (d.Value > Time.time)
                     continue;
                 destroys.Remove(d);
-                if (d.Key is GameObject)
-                    DestroyNow((GameObject)d.Key);
-                else if (!d.Key.destroyed)
-                    DestroyComponent((Component)d.Key);
+                DestroyNow(d.Key);
             }
             if (!dirty)
                 return;
@@ -322,6 +320,15 @@ namespace UnityEngine
             Colliders.RemoveAll(c => c.destroyed);
             Cameras.RemoveAll(c => c.destroyed);
             Objects.RemoveAll(o => o.destroyed);
+        }
+
+        private static void DestroyRoots(bool pall)
+        {
+            foreach (GameObject go in Objects.ToArray())
+            {
+                if (go.transform.parent == null && (pall || !go.dontDestroyOnLoad))
+                    DestroyNow(go);
+            }
         }
 
         private static void DestroyNow(GameObject pgo)
@@ -349,17 +356,6 @@ namespace UnityEngine
             }
             pgo.destroyed = true;
             dirty = true;
-        }
-
-        private static void DestroyComponent(Component pcomponent)
-        {
-            Behaviour b = pcomponent as Behaviour;
-            if (b != null && b.enabled && awoken.Contains(b) && b.go.activeInHierarchy)
-                Call(b, "OnDisable", null, false);
-            if (awoken.Contains(pcomponent))
-                Call(pcomponent, "OnDestroy", null, false);
-            pcomponent.go.components.Remove(pcomponent);
-            Forget(pcomponent);
         }
 
         private static void Forget(Component pcomponent)
@@ -412,8 +408,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + powner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = powner };
-            c.stack.Push(proutine);
+            Coroutine c = new Coroutine { owner = powner, routine = proutine };
             Step(c);
             if (!c.done)
                 coroutines.Add(c);
@@ -435,8 +430,6 @@ namespace UnityEngine
             {
                 if (c.stopped || c.done)
                     continue;
-                if (c.waitFor != null && !c.waitFor.done && !c.waitFor.stopped)
-                    continue;
                 if (c.resumeTime > Time.time)
                     continue;
                 Step(c);
@@ -446,43 +439,28 @@ namespace UnityEngine
 
         private static void Step(Coroutine pc)
         {
-            pc.waitFor = null;
             pc.resumeTime = 0f;
-            while (pc.stack.Count > 0)
+            bool more;
+            try
             {
-                IEnumerator e = pc.stack.Peek();
-                bool more;
-                try
-                {
-                    more = e.MoveNext();
-                }
-                catch (Exception ex)
-                {
-                    Debug.LogError(ex.GetType().Name + ": " + ex.Message + "\n" + ex.StackTrace);
-                    more = false;
-                    pc.stack.Clear();
-                    break;
-                }
-                if (pc.stopped)
-                    return;
-                if (!more)
-                {
-                    pc.stack.Pop();
-                    continue;
-                }
-                object y = e.Current;
-                if (y is IEnumerator)
-                {
-                    pc.stack.Push((IEnumerator)y);
-                    continue;
-                }
-                if (y is WaitForSeconds)
-                    pc.resumeTime = Time.time + ((WaitForSeconds)y).seconds;
-                else if (y is Coroutine)
-                    pc.waitFor = (Coroutine)y;
+                more = pc.routine.MoveNext();
+            }
+            catch (Exception ex)
+            {
+                Debug.LogError(ex.GetType().Name + ": " + ex.Message + "\n" + ex.StackTrace);
+                pc.done = true;
                 return;
             }
-            pc.done = true;
+            if (pc.stopped)
+                return;
+            if (!more)
+            {
+                pc.done = true;
+                return;
+            }
+            object y = pc.routine.Current;
+            if (y is WaitForSeconds)
+                pc.resumeTime = Time.time + ((WaitForSeconds)y).seconds;
         }
 
         #endregion

@@ -11,7 +11,6 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / PI;
 
         public static float Abs(float pf) { return Math.Abs(pf); }
-        public static int Abs(int pv) { return Math.Abs(pv); }
         public static float Min(float pa, float pb) { return pa < pb ? pa : pb; }
         public static int Min(int pa, int pb) { return pa < pb ? pa : pb; }
         public static float Max(float pa, float pb) { return pa > pb ? pa : pb; }

@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public static void Destroy(Object pobject) { Engine.Destroy(pobject, 0f); }
 
-        public static void Destroy(Object pobject, float pdelay) { Engine.Destroy(pobject, pdelay); }
-
         public static void DontDestroyOnLoad(Object pobject)
         {
             GameObject go = pobject as GameObject ?? ((Component)pobject).gameObject;

@@ -21,8 +21,6 @@ namespace UnityEngine
         private static readonly bool[,] ignored = new bool[32, 32];
         private static Dictionary<long, KeyValuePair<BoxCollider, BoxCollider>> touching = new Dictionary<long, KeyValuePair<BoxCollider, BoxCollider>>();
 
-        public static void IgnoreLayerCollision(int player1, int player2) { IgnoreLayerCollision(player1, player2, true); }
-
         public static void IgnoreLayerCollision(int player1, int player2, bool pignore)
         {
             ignored[player1, player2] = pignore;
@@ -70,8 +68,6 @@ namespace UnityEngine
                 hit = true;
                 phitInfo.point = pray.origin + pray.direction * tmin;
                 phitInfo.normal = b.axes[axis] * sign;
-                phitInfo.distance = tmin;
-                phitInfo.collider = c;
             }
             return hit;
         }

@@ -7,8 +7,6 @@ namespace UnityEngine
 
         public static void InitState(int pseed) { rng = new System.Random(pseed); }
 
-        public static float value { get { return (float)rng.NextDouble(); } }
-
         public static float Range(float pmin, float pmax) { return pmin + (float)rng.NextDouble() * (pmax - pmin); }
 
         public static int Range(int pmin, int pmax) { return pmax <= pmin ? pmin : rng.Next(pmin, pmax); }

@@ -5,9 +5,5 @@ namespace UnityEngine
     {
         public Vector3 point;
         public Vector3 normal;
-        public float distance;
-        public Collider collider;
-
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
         French = 14,
         German = 15,
         Italian = 21,
-        Spanish = 34,
         Unknown = 42
     }
 }

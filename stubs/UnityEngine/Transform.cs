@@ -100,17 +100,14 @@ namespace UnityEngine
 
         public void Translate(Vector3 ptranslation, Space prelativeTo)
         {
-            position += prelativeTo == Space.Self ? TransformDirection(ptranslation) : ptranslation;
+            position += TransformDirection(ptranslation);
         }
 
         public void Rotate(Vector3 peulers) { Rotate(peulers, Space.Self); }
 
         public void Rotate(Vector3 peulers, Space prelativeTo)
         {
-            if (prelativeTo == Space.Self)
-                m_LocalRotation = m_LocalRotation * Quaternion.Euler(peulers);
-            else
-                rotation = Quaternion.Euler(peulers) * rotation;
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(peulers);
         }
 
         public void LookAt(Transform ptarget) { LookAt(ptarget.position); }

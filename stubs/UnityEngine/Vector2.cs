@@ -19,7 +19,6 @@ namespace UnityEngine
         public float sqrMagnitude { get { return x * x + y * y; } }
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 
-        public static Vector2 operator +(Vector2 pa, Vector2 pb) { return new Vector2(pa.x + pb.x, pa.y + pb.y); }
         public static Vector2 operator -(Vector2 pa, Vector2 pb) { return new Vector2(pa.x - pb.x, pa.y - pb.y); }
         public static Vector2 operator *(Vector2 pa, float pd) { return new Vector2(pa.x * pd, pa.y * pd); }
         public static bool operator ==(Vector2 pa, Vector2 pb) { return (pa - pb).sqrMagnitude < 9.99999944E-11f; }

@@ -71,9 +71,6 @@ namespace UnityEngine
         public static bool operator ==(Vector3 pa, Vector3 pb) { return (pa - pb).sqrMagnitude < 9.99999944E-11f; }
         public static bool operator !=(Vector3 pa, Vector3 pb) { return !(pa == pb); }
 
-        public static implicit operator Vector2(Vector3 pv) { return new Vector2(pv.x, pv.y); }
-        public static implicit operator Vector3(Vector2 pv) { return new Vector3(pv.x, pv.y, 0f); }
-
         public override bool Equals(object pother) { return pother is Vector3 && this == (Vector3)pother; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
         public override string ToString()

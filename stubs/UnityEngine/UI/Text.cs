@@ -1,8 +1,7 @@
-// Stand-in for the game engine's UI Text (UnityEngine.UI): plain state.
+// Stand-in for the game engine's UI Text (UnityEngine.UI), declared for the field that holds one.
 namespace UnityEngine.UI
 {
     public class Text : Behaviour
     {
-        public string text = string.Empty;
     }
 }
