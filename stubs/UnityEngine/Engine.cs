@@ -29,7 +29,7 @@ namespace UnityEngine
         private static readonly HashSet<Behaviour> started = new HashSet<Behaviour>();
         private static readonly List<InvokeCall> invokes = new List<InvokeCall>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<GameObject, float>> destroys = new List<KeyValuePair<GameObject, float>>();
+        private static readonly List<GameObject> destroys = new List<GameObject>();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         private static List<GameObject> building;
         private static int pendingScene = -1;
@@ -294,24 +294,22 @@ namespace UnityEngine
 
         #region Destroy
 
-        internal static void Destroy(Object pobject, float pdelay)
+        internal static void Destroy(Object pobject)
         {
             if ((object)pobject == null || pobject.destroyed)
                 return;
             if (pobject is GameObject)
-                destroys.Add(new KeyValuePair<GameObject, float>((GameObject)pobject, Time.time + pdelay));
+                destroys.Add((GameObject)pobject);
             else
                 pobject.destroyed = true;
         }
 
         private static void RunDestroys()
         {
-            foreach (KeyValuePair<GameObject, float> d in destroys.ToArray())
+            foreach (GameObject go in destroys.ToArray())
             {
-                if (d.Value > Time.time)
-                    continue;
-                destroys.Remove(d);
-                DestroyNow(d.Key);
+                destroys.Remove(go);
+                DestroyNow(go);
             }
             if (!dirty)
                 return;

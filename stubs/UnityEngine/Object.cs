@@ -37,7 +37,7 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static void Destroy(Object pobject) { Engine.Destroy(pobject, 0f); }
+        public static void Destroy(Object pobject) { Engine.Destroy(pobject); }
 
         public static void DontDestroyOnLoad(Object pobject)
         {
