@@ -250,6 +250,13 @@ public class AchievementController : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
+        EventManager.EventGearShiftPerfect -= HandleEventGearShiftPerfect;
+        EventManager.EventPickupCoin -= HandleEventPickupCoin;
+        EventManager.EventEcoZoneSuccess -= HandleEventEcoZoneSuccess;
+        EventManager.EventGearShiftUp -= HandleEventGearShiftUp;
+        GameController.EventSetGameState -= HandleEventSetGameState;
+        GameController.EventResetGame -= HandleEventResetGame;
+
         CryptoPlayerPrefs.SetString("optimal_distance_1", optimalDistance1Unlocked.ToString() );
         CryptoPlayerPrefs.SetString("optimal_distance_2", optimalDistance2Unlocked.ToString() );
         CryptoPlayerPrefs.SetInt("total_eco_zone_successes", totalEcoZoneSuccesses);

@@ -23,8 +23,12 @@ public class CoinFlipper : MonoBehaviour {
 				Vector3 r = startRotation;
 				r.y = UnityEngine.Random.Range(0, 360);
 
-				PickupCoinModel pc = ObjectPoolManager.Instance.Get("pickup_coin_model", 
-						p, Quaternion.Euler(r), null).GetComponent<PickupCoinModel>();
+				GameObject model = ObjectPoolManager.Instance.Get("pickup_coin_model",
+						p, Quaternion.Euler(r), null);
+				// While every model is in use no coin is shown.
+				if (model == null)
+						return;
+				PickupCoinModel pc = model.GetComponent<PickupCoinModel>();
 				pc.PlayAnimation("spend");
 				// Returns the coin to the pool after 1 second.
 				pc.Return(1.0f);

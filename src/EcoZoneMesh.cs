@@ -158,11 +158,10 @@ public class EcoZoneMesh : GeneratedMesh
 	
 	/// <summary>
 	/// Maps 0..1 onto the startTime..endTime range. For example, start 0.2, end 0.8 and pt 0.5 give
-	/// 0.5 + 0.4 = 0.9, then 0.9 − 0.2 = 0.7.
+	/// 0.2 + 0.5 × 0.6 = 0.5.
 	/// </summary>
 	private float CalculateBezierTime (float pt) {
-		pt = Mathf.Clamp( pt + (startTime + (1.0f-endTime)), 0.0f, 1.0f );
-		pt = Mathf.Clamp( pt - (1.0f-endTime), 0.0f, 1.0f );
+		pt = Mathf.Clamp( startTime + pt * (endTime - startTime), 0.0f, 1.0f );
 		return pt;
 	}
 	

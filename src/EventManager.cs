@@ -8,7 +8,9 @@ public class EventManager : MonoBehaviour {
     public delegate void EhdlEcoZone(EcoZoneDriveThroughGeneric pecoZone);
     public static event EhdlEcoZone EventActivateEcoZone;
     public static void CallEventActivateEcoZone(EcoZoneDriveThroughGeneric pecoZone) {
-        EventActivateEcoZone(pecoZone);
+        if (EventActivateEcoZone != null) {
+            EventActivateEcoZone(pecoZone);
+        }
     }
 
     #region Eco Zone

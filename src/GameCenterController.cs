@@ -137,9 +137,12 @@ public class GameCenterController : MonoBehaviour
         switch (Application.platform)
         {
             case RuntimePlatform.IPhonePlayer:
-                // iOS takes a percentage; e.g. 10 steps of a 50 step achievement sends 20. This is
-                // the run's share only, not the running total.
-                GameCenterManager.SubmitAchievement((float)steps / totalSteps * 100f, achievement.IOSId);
+                // iOS takes the total percentage; e.g. 10 steps of a 50 step achievement at 40 sends
+                // 60. As on Android, only incremental achievements get steps.
+                if (gpAchievement.Type == GPAchievementType.TYPE_INCREMENTAL)
+                {
+                    GameCenterManager.SubmitAchievement(UM_GameServiceManager.Instance.GetAchievementProgress(name) + (float)steps / totalSteps * 100f, achievement.IOSId);
+                }
                 break;
             case RuntimePlatform.Android:
                 // Only incremental achievements get steps; other types are left to

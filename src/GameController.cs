@@ -107,6 +107,10 @@ public class GameController : MonoBehaviour {
         ResetGame();
     }
 
+    void OnDestroy() {
+        EventManager.EventCrash -= HandleEventCrash;
+    }
+
     #endregion
 
     #region Event Handlers

@@ -60,6 +60,12 @@ public class GeneratorStatic : MonoBehaviour
         GameController.EventResetGame += HandleEventResetGame;
         GameController.EventStartGame += HandleEventStartGame;
     }
+
+    void OnDestroy()
+    {
+        GameController.EventResetGame -= HandleEventResetGame;
+        GameController.EventStartGame -= HandleEventStartGame;
+    }
     #endregion
 
     #region Event Handlers
@@ -171,9 +177,6 @@ public class GeneratorStatic : MonoBehaviour
         track.terrainElementStatic = terrain;
         track.streetType = streetType;
         track.terrainType = terrainType;
-        // kept by the piece's pool get, so cleared here
-        track.ecoZoneStatic = null;
-        track.AddPowerUp(null);
 
         streetElements.Add(street);
         stages.Add(planStage);

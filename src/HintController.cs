@@ -46,6 +46,16 @@ public class HintController : MonoBehaviour {
 		GameController.EventStartGame += HandleEventStartGame;
 	}
 
+	void OnDestroy(){
+		EventManager.EventGearShiftUp -= HandleEventGearShiftUp;
+		EventManager.EventPickupCoin -= HandleEventPickupCoin;
+		EventManager.EventLaneSwitched -= HandleEventLaneSwitched;
+		EventManager.EventEcoZoneSuccess -= HandleEventEcoZoneSuccess;
+		EventManager.EventShowHint -= HandleEventShowHint;
+		GameController.EventResetGame -= HandleEventResetGame;
+		GameController.EventStartGame -= HandleEventStartGame;
+	}
+
 	void HideHint(){
 		isShowHint = false;
 		StartCoroutine(FadeTo(0.0f, 1.0f));

@@ -34,9 +34,16 @@ public class PickupCoin : Pickup
         GameController.EventResetGame += HandleEventResetGame;
     }
 
+    void OnDestroy()
+    {
+        EventManager.EventMultiplyCoins -= HandleEventMultiplyCoins;
+        GameController.EventResetGame -= HandleEventResetGame;
+    }
+
     /// <summary>
     /// Idle takes a fresh model from the pool each time; a second Idle without a pool return would
-    /// leave the first model attached.
+    /// leave the first model attached. While every model is in use the coin stays without one and
+    /// cannot be collected.
     /// </summary>
     public void SetState(CoinState pstate)
     {
@@ -46,9 +53,11 @@ public class PickupCoin : Pickup
                 col.enabled = false;
                 break;
             case CoinState.Idle:
-                col.enabled = true;
-                model = ObjectPoolManager.Instance.Get("pickup_coin_model", transform.position, Quaternion.Euler(Vector3.zero), transform)
-                    .GetComponent<PickupCoinModel>();
+                GameObject _model = ObjectPoolManager.Instance.Get("pickup_coin_model", transform.position, Quaternion.Euler(Vector3.zero), transform);
+                col.enabled = _model != null;
+                if (_model == null)
+                    break;
+                model = _model.GetComponent<PickupCoinModel>();
                 model.animator.Play("idle");
                 break;
             default:
@@ -98,10 +107,13 @@ public class PickupCoin : Pickup
     }
 
     /// <summary>
-    /// Needs a model from SetState(Idle); detaches it first so it goes back to the pool on its own.
+    /// Detaches the model from SetState(Idle) first, if there is one, so it goes back to the pool
+    /// on its own.
     /// </summary>
     public void OnPoolReturn()
     {
+        if (model == null)
+            return;
         model.transform.parent = null;
         ObjectPoolManager.Instance.Return(model.gameObject);
         model = null;

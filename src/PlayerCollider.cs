@@ -16,6 +16,11 @@ public class PlayerCollider : MonoBehaviour {
         playerVehicle = transform.root.GetComponent<PlayerVehicle>();
     }
 
+    private void OnDestroy () {
+        EventManager.EventEmergencyStopDone -= HandleEventEmergencyStopDone;
+        GameController.EventResetGame -= HandleEventEmergencyStopDone;
+    }
+
     public void Reset () {
 
         gameObject.layer = LayerMask.NameToLayer("Player");
@@ -77,9 +82,10 @@ public class PlayerCollider : MonoBehaviour {
                     // 4.
                     EventManager.Call_EventPickupPowerUp((PowerUpController.PowerUpType)Random.Range(1, 5));
                     packagePowerUp = pother.gameObject;
-                    // packagePowerUp holds only the latest pickup; a second power-up within 0.15
-                    // seconds overwrites it before the first tween completes.
-                    LeanTween.scale(pother.gameObject, new Vector3(4, 4, 4), 0.15f).setOnComplete(OnPowerUpAnimationComplete);
+                    GameObject _package = packagePowerUp;
+                    // Each tween hands its own package to the completion, so a second power-up
+                    // within 0.15 seconds does not take the place of the first.
+                    LeanTween.scale(pother.gameObject, new Vector3(4, 4, 4), 0.15f).setOnComplete(() => { packagePowerUp = _package; OnPowerUpAnimationComplete(); });
                     LeanTween.alpha(pother.gameObject, 0, 0.15f);
 
                 } else {

@@ -80,6 +80,14 @@ public class PlayerProfile : MonoBehaviour {
         GameController.EventResetGame += HandleEventResetGame;
     }
 
+    void OnDestroy() {
+        EventManager.EventPickupCoin -= HandleEventPickupCoin;
+        EventManager.EventMultiplyCoins -= HandleEventMultiplyCoins;
+        EventManager.EventRefuel -= HandleEventRefuel;
+        EventManager.EventRefuelDone -= HandleEventRefuelDone;
+        GameController.EventResetGame -= HandleEventResetGame;
+    }
+
     void Update() {
         if (GameController.Instance.State != GameState.Running) {
             return;

@@ -37,6 +37,7 @@ public class PlayerVehicle : Vehicle
     private Color fuelMaskColorReserve;
 
     private bool isGamePause;
+    private bool isListening;
 
     /// <summary>
     /// The fuel gauge's default colour is read from the shared material here, so OnDestroy and
@@ -99,6 +100,21 @@ public class PlayerVehicle : Vehicle
         matFuelMask.mainTextureOffset = Vector2.zero;
         matFuelMask.SetColor("_Color", fuelMaskColorDefault);
         matLights.color = Color.white;
+
+        EventManager.EventVehicleSwitched -= HandleEventVehicleSwitched;
+        EventManager.EventThrottleDown -= HandleEventThrottleDown;
+        EventManager.EventBrakeDown -= HandleEventBrakeDown;
+        EventManager.EventGearShift -= HandleEventGearShift;
+        EventManager.EventGearShiftUp -= HandleEventGearShiftUp;
+        EventManager.EventGearShiftDown -= HandleEventGearShiftDown;
+        EventManager.EventGearShiftPerfect -= HandleEventGearShiftPerfect;
+        EventManager.EventGearShiftFailed -= HandleEventGearShiftFailed;
+        EventManager.EventEmergencyStopDone -= HandleEventEmergencyStopDone;
+        EventManager.EventCrash -= HandleEventCrash;
+        EventManager.EventJump -= HandleEventJump;
+        EventManager.EventSpeedBoost -= HandleEventSpeedBoost;
+        EventManager.EventMultiplyCoins -= HandleEventMultiplyCoins;
+        EventManager.EventFillFuel -= HandleEventFillFuel;
     }
 
     public override void Reset()
@@ -124,13 +140,16 @@ public class PlayerVehicle : Vehicle
     }
 
     /// <summary>
-    /// Subscribes when this is the player vehicle and unsubscribes otherwise. Two switch events
-    /// while still selected add each handler twice, so every event would then run twice.
+    /// Subscribes when this is the player vehicle and unsubscribes otherwise. A second call while
+    /// still selected, from Start after a switch event, adds nothing.
     /// </summary>
     private void HandleEventVehicleSwitched()
     {
         if(GameController.Instance.playerVehicle == this)
         {
+            if(isListening)
+                return;
+            isListening = true;
             EventManager.EventThrottleDown += HandleEventThrottleDown;
             EventManager.EventBrakeDown += HandleEventBrakeDown;
             EventManager.EventGearShift += HandleEventGearShift;
@@ -148,6 +167,7 @@ public class PlayerVehicle : Vehicle
         }
         else
         {
+            isListening = false;
             EventManager.EventThrottleDown -= HandleEventThrottleDown;
             EventManager.EventBrakeDown -= HandleEventBrakeDown;
             EventManager.EventGearShift -= HandleEventGearShift;

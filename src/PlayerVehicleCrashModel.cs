@@ -18,7 +18,7 @@ public class PlayerVehicleCrashModel : MonoBehaviour
 				GameController.EventResetGame += HandleEventResetGame;
 				
 				ParticleSystem.EmissionModule emission = particleSystem.emission;
-				emission.enabled = true;
+				emission.enabled = false;
 				// Captures the rest poses in Awake, before any explosion moves the parts, so a
 				// reset can restore them.
 				posLocalParts = new List<Vector3>(new Vector3[carParts.Count]);
@@ -30,6 +30,11 @@ public class PlayerVehicleCrashModel : MonoBehaviour
 						posLocalParts[i] = carParts[i].transform.localPosition;
 						rotationLocalParts[i] = carParts[i].transform.localRotation;
 				}
+		}
+
+		void OnDestroy()
+		{
+				GameController.EventResetGame -= HandleEventResetGame;
 		}
 		
 		void HandleEventResetGame ()

@@ -40,6 +40,12 @@ public class PowerUpController : MonoBehaviour {
         GameController.EventResetGame += HandleEventResetGame;
     }
 
+    void OnDestroy() {
+        EventManager.EventPickupPowerUp -= HandleEventPickupPowerUp;
+        EventManager.EventUsePowerUp -= HandleEventUsePowerUp;
+        GameController.EventResetGame -= HandleEventResetGame;
+    }
+
     #endregion
 
     #region Event Handlers

@@ -19,8 +19,16 @@ public class PrefabManager : MonoBehaviour
 
     void Awake()
     {
-        // Runs on scene load, so the pools are created up front.
-        Init();
+        // Runs on scene load, so the pools are created up front, unless a Get did so already.
+        if (!initialized)
+            Init();
+    }
+
+    void OnDestroy()
+    {
+        // The pools go with the scene, so the next scene's manager registers and creates them anew.
+        initialized = false;
+        paths.Clear();
     }
 
 	/// <summary>

@@ -95,6 +95,11 @@ public class SocialController : MonoBehaviour
         FBInit();
     }
 
+    void OnDestroy()
+    {
+        EventManager.EventShowRateUI -= HandleEventShowUI;
+    }
+
     /// <summary>
     /// Builds the platform rate dialog with localized texts; other platforms get neither an app id
     /// nor a store link.
@@ -132,7 +137,7 @@ public class SocialController : MonoBehaviour
                 OpenURL(webURL, appURL, packageName);
                 break;
             case RuntimePlatform.IPhonePlayer:
-                OpenURL(webURL, appURL);
+                OpenURL(webURL, appURL, packageName);
                 break;
             default:
                 OpenURL(webURL);

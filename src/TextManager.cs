@@ -14,9 +14,8 @@ public class TextManager : MonoBehaviour
     private static TextManager instance;
 
     /// <summary>
-    /// Shared by every instance, because it is static and filled in Awake. A second TextManager
-    /// waking up would run InitTextContent again, and the first repeated key and language would
-    /// throw in Dictionary.Add.
+    /// Shared by every instance, because it is static. It is filled by the first TextManager to
+    /// wake up; a later one, after a scene load, finds it filled and keeps it.
     /// </summary>
     private static Dictionary<string, Dictionary<LangCode, string>> dictText = new Dictionary<string, Dictionary<LangCode, string>>();
 
@@ -82,7 +81,8 @@ public class TextManager : MonoBehaviour
     public void SwitchLangTo( LangCode plangCode )
     {
         this.lang = plangCode;
-        EventLangChange();
+        if (EventLangChange != null)
+            EventLangChange();
         this.Save();
     }
 
@@ -191,7 +191,8 @@ public class TextManager : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        this.InitTextContent();
+        if (dictText.Count == 0)
+            this.InitTextContent();
         this.Load();
     }
 
@@ -256,8 +257,8 @@ public class TextManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Called once from Awake. Every key here must be unique, because Add throws on a repeated key
-    /// and language.
+    /// Called from Awake while no text is registered. Every key here must be unique, because Add
+    /// throws on a repeated key and language.
     /// </summary>
     private void InitTextContent()
     {
@@ -309,7 +310,7 @@ public class TextManager : MonoBehaviour
         Add( "your_record", "Your record", "Dein Rekord", "Ton record", "Il tuo record" );
 
         Add( "new_record", "New record", "Neuer Rekord", "Nouveau record", "Nuovo record" );
-        Add( "reward_distance", "Distanz Belohunung", "Belohnung Distanz", "Distance récompensée", "Distanza ricompensata" );
+        Add( "reward_distance", "Distance reward", "Belohnung Distanz", "Distance récompensée", "Distanza ricompensata" );
         Add( "unused_coins", "Unused coins", "Münzensaldo", "Pièces inutilisées", "Monetine inutilizzate" );
         Add( "subtotal", "Total this round", "Total dieser Runde", "Total de la partie", "Totale di questa corsa" );
         Add( "eco_score", "eco score", "eco score", "eco score", "eco score" );

@@ -67,14 +67,20 @@ public class TrackElementStatic : MonoBehaviour
         EventManager.EventPickupCoin += HandleEventPickupCoin;
     }
 
+    void OnDestroy()
+    {
+        EventManager.EventPickupCoin -= HandleEventPickupCoin;
+    }
+
     /// <summary>
-    /// Clears state left from the last use of this pooled piece; the eco zone static and power-up
-    /// references are kept.
+    /// Clears state left from the last use of this pooled piece.
     /// </summary>
     void OnPoolGet()
     {
         ecoZone = null;
         challenge = null;
+        ecoZoneStatic = null;
+        objPowerUp = null;
 
         hasCoins = false;
         coins.Clear();

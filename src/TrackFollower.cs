@@ -207,7 +207,7 @@ public class TrackFollower : MonoBehaviour, IFastPoolItemExt {
 						OnBezierComplete();
 				}
 
-				if(streetElement == null)
+				if(bezier == null)
 				{
 						OnBezierNull();
 						return;
@@ -287,7 +287,7 @@ public class TrackFollower : MonoBehaviour, IFastPoolItemExt {
 		
 		public void OnDestroy()
 		{
-
+				GameController.EventResetGame -= HandleEventResetGame;
 		}
 
 		public void OnDisable()

@@ -51,6 +51,11 @@ public class TrafficController : MonoBehaviour
         GameController.EventResetGame += HandleEventResetGame;
     }
 
+    private void OnDestroy()
+    {
+        GameController.EventResetGame -= HandleEventResetGame;
+    }
+
     private void HandleEventResetGame() {
 
         // Vehicles go back to the pool before the list is cleared, so none stay in the scene

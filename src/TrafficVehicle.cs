@@ -114,15 +114,18 @@ public class TrafficVehicle : MonoBehaviour, IFastPoolItemExt {
         // asset.
         vehicleColorMat = new Material(vehicleColorMat);
 
-        for (int i = 0; i < vehicleChassis.materials.Length; i++)
+        // materials hands out a copy, so the slots are set in the shared list and given back.
+        Material[] _materials = vehicleChassis.sharedMaterials;
+        for (int i = 0; i < _materials.Length; i++)
         {
             // The chassis slot is matched by material name, so the clone must keep the same name
             // as the original.
-            if (vehicleChassis.materials[i].name == vehicleColorMat.name)
+            if (_materials[i].name == vehicleColorMat.name)
             {
-                vehicleChassis.materials[i] = vehicleColorMat;
+                _materials[i] = vehicleColorMat;
             }
         }
+        vehicleChassis.materials = _materials;
 
         ResetBlinker();
 

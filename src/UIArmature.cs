@@ -25,6 +25,13 @@ public class UIArmature : MonoBehaviour {
 		EventManager.EventCoinLost += HandleEventCoinLost;
 	}
 
+	void OnDestroy(){
+		GameController.EventSetGameState -= HandleEventSetGameState;
+		UIController.EventShowUI -= HandleEventShowUI;
+		EventManager.EventPickupCoin -= HandleEventPickupCoin;
+		EventManager.EventCoinLost -= HandleEventCoinLost;
+	}
+
 	void Start(){
 		t = transform;
 		panel.alpha = 0;

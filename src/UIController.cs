@@ -41,6 +41,10 @@ public class UIController : MonoBehaviour {
         GameController.EventSetGameState += HandleEventSetGameState;
     }
 
+    void OnDestroy() {
+        GameController.EventSetGameState -= HandleEventSetGameState;
+    }
+
     void Start() {
         ShowUI(UIType.Main);
     }

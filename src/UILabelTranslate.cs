@@ -18,6 +18,10 @@ public class UILabelTranslate : MonoBehaviour {
 		TextManager.EventLangChange += HandleEventLangChange;
 	}
 
+	void OnDestroy() {
+		TextManager.EventLangChange -= HandleEventLangChange;
+	}
+
 	void Start(){
 		Refresh();
 	}

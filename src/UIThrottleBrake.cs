@@ -195,7 +195,8 @@ public class UIThrottleBrake : MonoBehaviour
 						else
 						{
 								// Called every frame that is not past the throttle threshold,
-								// including inside the dead zone.
+								// including inside the dead zone, where the throttle is let go.
+								GameController.Instance.playerVehicle.ThrottlePosition = 0f;
 								EventManager.Call_EventThrottleDown(false);
 						}
 
@@ -215,6 +216,10 @@ public class UIThrottleBrake : MonoBehaviour
 										callEvents = false;
 										EventManager.Call_EventBrakeDown(true);
 								}
+						}
+						else
+						{
+								GameController.Instance.playerVehicle.BrakePosition = 0f;
 						}
 
 						// Must be stored after both side-change checks, because those checks read

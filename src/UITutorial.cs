@@ -267,7 +267,7 @@ public class UITutorial : UIBase
         {
             // Slides the image fully off screen opposite to the direction of travel; UpdateView
             // then runs when the tween finishes.
-            Vector3 y = new Vector3(posXoutOfCamTutorialImg * -dir, objTutorialImage.transform.position.y, objTutorialImage.transform.position.z);
+            Vector3 y = new Vector3(posXoutOfCamTutorialImg * -dir, objTutorialImage.transform.localPosition.y, objTutorialImage.transform.localPosition.z);
             TweenPosition twP = TweenPosition.Begin(objTutorialImage.gameObject, tweenTime, y);
             /// Add inital from position to not transit from last tween position
             twP.from = objTutorialImage.transform.localPosition;

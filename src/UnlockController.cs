@@ -34,6 +34,13 @@ public class UnlockController : MonoBehaviour {
         GameController.EventResetGame += HandleEventResetGame;
     }
 
+    void OnDestroy() {
+        EventManager.EventPickupCoin -= HandleEventPickupCoin;
+        EventManager.EventLaneSwitched -= HandleEventLaneSwitched;
+        GameController.EventSetGameState -= HandleEventSetGameState;
+        GameController.EventResetGame -= HandleEventResetGame;
+    }
+
     void Update() {
         if (GameController.Instance.State != GameState.Running) {
             return;

@@ -109,6 +109,8 @@ public class VehicleEngine : MonoBehaviour {
   private Vehicle vehicle;
   private VehicleGearbox gearbox;
   private VehicleGearboxGear currentGear;
+  private VehicleGearboxGear boostedGear;
+  private float boostedGearRatio;
   private bool emergencyStop = false;
 
   private VehicleEngineState state = VehicleEngineState.Running;
@@ -128,10 +130,21 @@ public class VehicleEngine : MonoBehaviour {
     HandleEventVehicleSwitched();
   }
 
+  void OnDestroy() {
+    EventManager.EventVehicleSwitched -= HandleEventVehicleSwitched;
+    EventManager.EventEcoZoneFailure -= HandleEventEcoZoneFailure;
+    EventManager.EventEmergencyStop  -= HandleEventEmergencyStop;
+    EventManager.EventCrash          -= HandleEventCrash;
+    EventManager.EventGearShiftUp    -= HandleEventGearShiftUp;
+    EventManager.EventGearShiftDown  -= HandleEventGearShiftDown;
+    EventManager.EventGearShiftFailed -= HandleEventGearShiftFailed;
+    EventManager.EventSpeedBoost     -= HandleEventSpeedBoost;
+  }
+
   public void Reset() {
     this.emergencyStop = false;
     this.rpmFactor       = 0.0f;
-    this.state = VehicleEngineState.Running;
+    SetState(VehicleEngineState.Running);
   }
 
   /// <summary>
@@ -201,7 +214,11 @@ public class VehicleEngine : MonoBehaviour {
     EmergencyStop();
 	}
   private void HandleEventSpeedBoost(float power) {
-    // This overwrites the ratio on the shared gear object until the gearbox is reset for the next game.
+    // The gear driven takes the top ratio until it is left; Update then gives its own back.
+    if (boostedGear == null) {
+      boostedGear = currentGear;
+      boostedGearRatio = currentGear.GearRatio;
+    }
     currentGear.GearRatio = gearbox.Gears[gearbox.Gears.Count - 1].GearRatio;
 
     rpmFactor = power;
@@ -221,6 +238,10 @@ public class VehicleEngine : MonoBehaviour {
       return;
     
     currentGear  = playerVehicle.Gearbox.CurrentGear;
+    if (boostedGear != null && boostedGear != currentGear) {
+      boostedGear.GearRatio = boostedGearRatio;
+      boostedGear = null;
+    }
     
     // With rpmMin 700 and rpmMax 7000 the stall threshold is factor 0.1, and 0.03 in gear 1.
     float tmpRpmFactorStall = rpmFactorMin;
@@ -303,7 +324,7 @@ public class VehicleEngine : MonoBehaviour {
 			  float tmpDecelFactor      = Mathf.Max(0.2f, rpmFactor) *
                                     (1 / currentGear.GearRatio) * 0.6f;
         float tmpForwardAngleFactor = 0.0f;
-        if (vehicle.VehiclePhysics.OnGround) {
+        if (vehicle.VehiclePhysics != null && vehicle.VehiclePhysics.OnGround) {
 			    tmpForwardAngleFactor = (vehicle.VehiclePhysics.ForwardAngle /
                                    90 /*90 angle*/) * 0.7f;
         }

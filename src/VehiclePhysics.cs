@@ -147,7 +147,7 @@ public class VehiclePhysics : MonoBehaviour {
 
 
 				forwardAngle = Vector3.Angle(transform.forward, new Vector3(transform.forward.x, 0f, transform.forward.z));
-				if(transform.position.normalized.y > transform.forward.y)
+				if(transform.forward.y < 0f)
 						forwardAngle *= -1f;
 				
 				forwardAngle = Tools.Round(forwardAngle, 1);

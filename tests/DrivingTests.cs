@@ -59,7 +59,39 @@ public class DrivingTests
         Game.Pedal(0.35f);
         Game.Frames(1);
         Assert.False(Game.Car.BrakeDown);
+
+        // back into the dead zone from either pedal, the finger still down
+        Game.Pedal(0.6f);
+        Game.Frames(30);
+        Assert.True(Game.Car.ThrottleDown);
+        Game.Pedal(0.45f);
+        Game.Frames(1);
+        Assert.False(Game.Car.ThrottleDown);
+        Game.Pedal(0.2f);
+        Game.Frames(1);
+        Assert.True(Game.Car.BrakeDown);
+        Game.Pedal(0.35f);
+        Game.Frames(1);
+        Assert.False(Game.Car.BrakeDown);
         Game.ReleasePedal();
+    }
+
+    /// <summary>
+    /// On a raised road far from the origin, as after a long climb.
+    /// </summary>
+    [Fact]
+    public void ThePitchReadsNoseUpAsUphillAndNoseDownAsDownhill()
+    {
+        Game.New();
+        VehiclePhysics physics = Game.Car.VehiclePhysics;
+        Game.Car.transform.position = new Vector3(1f, 10f, 60f);
+        Game.Car.transform.rotation = Quaternion.Euler(-5f, 0f, 0f);
+        physics.UpdatePhysics();
+        Assert.InRange(physics.ForwardAngle, 4f, 5f);
+        Game.Car.transform.rotation = Quaternion.Euler(5f, 0f, 0f);
+        physics.UpdatePhysics();
+        Assert.InRange(physics.ForwardAngle, -5f, -4f);
+        GameController.Instance._OnButtonResetGame();
     }
 
     [Fact]

@@ -39,6 +39,10 @@ public class PowerUpTests
             Assert.Equal(5600f, car.Engine.Rpm);
             Game.Frames(2);
             Assert.True(car.Speed > 3f * speed);
+            // the boosted gear has its own ratio again once it is left
+            Game.ShiftUp(0.68f);
+            Game.Frames(1);
+            Assert.Equal(ratio, boosted.GearRatio);
         }
         finally
         {

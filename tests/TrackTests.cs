@@ -102,6 +102,9 @@ public class TrackTests
             if (track.ecoZone != null)
                 zones.Add(track.ecoZone.GetType());
             sceneries.Add(track.scenery);
+            List<EcoZoneStatic> held = generator.StreetElements.Select(s => s.TrackElement.ecoZoneStatic).Where(z => z != null).ToList();
+            Assert.Equal(held.Count, held.Distinct().Count());
+            Assert.All(held, z => Assert.True(z.gameObject.activeSelf));
             coins = Mathf.Max(coins, InUse("pickup_coin") - InUse("pickup_coin_model"));
             powerUps = Mathf.Max(powerUps, InUse("power_up"));
             last = track;

@@ -29,6 +29,22 @@ public class TrafficTests
         GameController.Instance._OnButtonResetGame();
         Assert.False(vehicle.gameObject.activeSelf);
         Assert.Empty(traffic.trafficVehicles);
+
+        // taken again from its pool, it shows its new colour, and it drives a bare curve as well
+        Assert.Same(vehicle.gameObject, FastPoolManager.FastInstantiate(vehicle.FastPoolID, Vector3.zero, Quaternion.identity, null));
+        traffic.trafficVehicles.Add(vehicle);
+        try
+        {
+            Assert.Equal(vehicle.vehicleColorMat.color, vehicle.vehicleChassis.materials[0].color);
+            vehicle.trackFollower.Init(streets[1].Bezier);
+            Game.Frames(30);
+            Assert.True(vehicle.gameObject.activeSelf);
+            Assert.True(vehicle.trackFollower.BezierTime > 0f);
+        }
+        finally
+        {
+            GameController.Instance._OnButtonResetGame();
+        }
     }
 
     [Fact]
@@ -137,6 +153,36 @@ public class TrafficTests
         Assert.True(spent.gameObject.activeSelf);
         Game.Frames(10);
         Assert.False(spent.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void WhileEveryCoinModelIsOutNoCoinShowsOneOrCanBePickedUp()
+    {
+        Game.New();
+        List<GameObject> models = new List<GameObject>();
+        GameObject model;
+        while (ObjectPoolManager.Instance.Get("pickup_coin_model", out model))
+            models.Add(model);
+        PickupCoin coin = ObjectPoolManager.Instance.Get("pickup_coin").GetComponent<PickupCoin>();
+        string output;
+        try
+        {
+            output = Game.Output(() =>
+            {
+                coin.SetState(CoinState.Idle);
+                Game.Car.coinFlipper.SpawnCoin();
+                ObjectPoolManager.Instance.Return(coin.gameObject);
+            });
+        }
+        finally
+        {
+            foreach (GameObject m in models)
+                ObjectPoolManager.Instance.Return(m);
+        }
+
+        Assert.DoesNotContain("[error]", output);
+        Assert.False(coin.col.enabled);
+        Assert.False(coin.gameObject.activeSelf);
     }
 
     [Fact]
