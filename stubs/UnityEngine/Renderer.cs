@@ -1,6 +1,6 @@
 // Stand-in for the game engine's Renderer (UnityEngine): materials and flags, no drawing. Reading
-// material or materials gives this renderer its own copies, named "(Instance)", and materials hands
-// out a new array each time, as the engine does.
+// material or materials gives this renderer its own copies, and materials hands out a new array
+// each time, as the engine does.
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -49,7 +49,7 @@ namespace UnityEngine
                     for (int i = 0; i < m_Materials.Length; i++)
                     {
                         if (m_Materials[i] != null)
-                            m_Materials[i] = new Material(m_Materials[i]) { name = m_Materials[i].name + " (Instance)" };
+                            m_Materials[i] = new Material(m_Materials[i]);
                     }
                     instanced = true;
                 }
