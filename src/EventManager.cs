@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EventManager : MonoBehaviour {
 
-    public static bool isPdown;
+    public static bool isThrottleDown;
 
     public delegate void Ehdl();
     public delegate void EhdlEcoZone(EcoZoneDriveThroughGeneric pecoZone);
@@ -220,7 +220,7 @@ public class EventManager : MonoBehaviour {
     public delegate void EhdlPedalDown(bool pdown);
     public static event EhdlPedalDown EventThrottleDown;
     public static void Call_EventThrottleDown(bool pdown) {
-        isPdown = pdown;
+        isThrottleDown = pdown;
         
         if (EventThrottleDown != null)
         {
@@ -245,7 +245,7 @@ public class EventManager : MonoBehaviour {
 
     #region Vehicle
     public static event Ehdl EventVehicleSwitched;
-    public static void Call_EventVehcileSwitched() {
+    public static void Call_EventVehicleSwitched() {
         if (EventVehicleSwitched != null) {
             EventVehicleSwitched();
         }

@@ -23,18 +23,18 @@ public class ObjectPool : MonoBehaviour
     private int i_objectsAvailable;
     
     /// <summary>
-    /// Initialize specified pkey and pamout.
+    /// Initialize specified pkey and pamount.
     /// </summary>
     /// <param name="pkey">Pkey.</param>
-    /// <param name="pamout">Pamout.</param>
-    public ObjectPool Init(string pkey, int pamout)
+    /// <param name="pamount">Pamount.</param>
+    public ObjectPool Init(string pkey, int pamount)
     {
         // The key must be registered in PrefabManager, because each instance is created through
         // PrefabManager.Instantiate.
         key = pkey;
 
 		// Create game objects initially with given amount and add them to the object list
-        for (int i = 0; i < pamout; i++)
+        for (int i = 0; i < pamount; i++)
         {
             // create GameObject
 			GameObject _gameObject = PrefabManager.Instantiate(pkey, this.transform);
@@ -49,7 +49,7 @@ public class ObjectPool : MonoBehaviour
 			this.objects.Add(_poolObject);
         }
         
-        // Each call adds pamout more objects. The counter covers all of them, including any from
+        // Each call adds pamount more objects. The counter covers all of them, including any from
         // an earlier Init.
         this.i_objectsAvailable = this.objects.Count;
         return this;

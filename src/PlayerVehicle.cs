@@ -506,7 +506,7 @@ public class PlayerVehicle : Vehicle
 
     }
 
-    private void HandleEventMultiplyCoins(int multiplyer) {
+    private void HandleEventMultiplyCoins(int multiplier) {
     }
 
     private void HandleEventFillFuel(float amount) {

@@ -24,7 +24,7 @@ public class TextManager : MonoBehaviour
     public const string GAME_OVER_HEADER             = "game_over_header";
     public const string GAME_OVER_STATE_NO_FUEL      = "game_over_state_no_fuel";
     public const string GAME_OVER_STATE_CRASH        = "game_over_state_crash";
-    public const string GAME_OVER_STATE_ENGINGE_DAMAGE = "game_over_state_engine_damage";
+    public const string GAME_OVER_STATE_ENGINE_DAMAGE = "game_over_state_engine_damage";
 
     public const string RATE_DIALOG_HEADER           = "rate_dialog_header";
     public const string RATE_DIALOG_MESSAGE          = "rate_dialog_message";
@@ -278,7 +278,7 @@ public class TextManager : MonoBehaviour
         Add( GAME_OVER_HEADER,             "Game Over", "Game Over", "Game Over", "Il gioco è finito" );
         Add( GAME_OVER_STATE_NO_FUEL,      "Out of fuel", "Kein Most mehr", "Plus de jus", "Niente più carburante" );
         Add( GAME_OVER_STATE_CRASH,        "Crash", "Unfall", "Accident", "Incidente" );
-        Add( GAME_OVER_STATE_ENGINGE_DAMAGE, "Engine stalled", "Motor abgewürgt", "Le moteur a calé", "Arresto del motore"  );
+        Add( GAME_OVER_STATE_ENGINE_DAMAGE, "Engine stalled", "Motor abgewürgt", "Le moteur a calé", "Arresto del motore"  );
 
         // Only English is given. German, French and Italian fall back to the English text.
         Add( RATE_DIALOG_HEADER,           "EcoDriver", string.Empty, string.Empty, string.Empty );

@@ -69,7 +69,7 @@ public class UIArmature : MonoBehaviour {
 		if(GameController.Instance.State == GameState.Pause){
 			return;
 		}
-		labelFuelcons.text = playerVehicle.FuelConsupmtion.ToString();
+		labelFuelcons.text = playerVehicle.FuelConsumption.ToString();
 		t.position = Vector3.Lerp(t.position, target.position, 10.0f*Time.deltaTime);
 		t.rotation = Quaternion.Lerp(t.rotation, target.rotation, 10.0f*Time.deltaTime);
 

@@ -42,7 +42,7 @@ public class UICarSelection : UIBase {
 		if(GameController.Instance.playerVehicle != GameController.Instance.aryVehicles[GameController.Instance.curVehicle].GetComponent<PlayerVehicle>()){
 			GameController.Instance.playerVehicle = GameController.Instance.aryVehicles[GameController.Instance.curVehicle].GetComponent<PlayerVehicle>();
 			CryptoPlayerPrefs.SetInt("current_car", GameController.Instance.curVehicle);
-			EventManager.Call_EventVehcileSwitched();
+			EventManager.Call_EventVehicleSwitched();
 		}
 		CameraController.Instance.ReverseSelection();
 		UIController.Instance.ShowUI(UIType.Main, 0.0f);
@@ -98,7 +98,7 @@ public class UICarSelection : UIBase {
 	/// distance record. A name not listed here leaves the previous lock state.
 	/// </summary>
 	private void CheckLock(){
-		int _coinsX = UnlockController.Instance.coinPickedUpTotoal;
+		int _coinsX = UnlockController.Instance.coinPickedUpTotal;
 		int _distanceX = UnlockController.Instance.distanceOneLaneRecord;
 		int _coins = UnlockController.Instance.requiredCoins;
 		int _distance = UnlockController.Instance.requiredDistance;

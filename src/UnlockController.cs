@@ -15,7 +15,7 @@ public class UnlockController : MonoBehaviour {
     }
     #endregion
 
-    public int coinPickedUpTotoal;
+    public int coinPickedUpTotal;
     public int distanceOneLaneRecord;
     public int requiredCoins;
     public int requiredDistance;
@@ -25,7 +25,7 @@ public class UnlockController : MonoBehaviour {
     #region Unity Event Methods
 
     void Awake() {
-        coinPickedUpTotoal = CryptoPlayerPrefs.GetInt(PlayerPrefKeys.PPKEY_COINS_PICKED_UP_TOTAL, 0);
+        coinPickedUpTotal = CryptoPlayerPrefs.GetInt(PlayerPrefKeys.PPKEY_COINS_PICKED_UP_TOTAL, 0);
         distanceOneLaneRecord = CryptoPlayerPrefs.GetInt(PlayerPrefKeys.PPKEY_DISTANCE_ONE_LANE_RECORD, 0);
 
         EventManager.EventPickupCoin += HandleEventPickupCoin;
@@ -60,10 +60,10 @@ public class UnlockController : MonoBehaviour {
     #region Event Handlers
 
     void HandleEventPickupCoin(PickupCoin pcoin) {
-        coinPickedUpTotoal++;
-        CryptoPlayerPrefs.SetInt(PlayerPrefKeys.PPKEY_COINS_PICKED_UP_TOTAL, coinPickedUpTotoal);
+        coinPickedUpTotal++;
+        CryptoPlayerPrefs.SetInt(PlayerPrefKeys.PPKEY_COINS_PICKED_UP_TOTAL, coinPickedUpTotal);
 
-        if (coinPickedUpTotoal == requiredCoins) {
+        if (coinPickedUpTotal == requiredCoins) {
             EventManager.Call_EventShowHint("hint_porsche");
         }
     }

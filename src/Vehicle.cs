@@ -91,11 +91,11 @@ public class Vehicle : MonoBehaviour{
     /// <summary>
     /// Fuel always stays between 0 and fuelMax here, while the Fuel setter is not clamped.
     /// </summary>
-    public void AddFuel(float pamout){ fuel = Mathf.Clamp(fuel + pamout, 0, fuelMax);}
+    public void AddFuel(float pamount){ fuel = Mathf.Clamp(fuel + pamount, 0, fuelMax);}
     public bool FuelFull(){ return fuel == fuelMax;}
     public bool HasFuel(){ return fuel > 0;}
     public float FuelFactor { get { return fuel / fuelMax; }}
-    public float FuelConsupmtion { get { return (float)System.Math.Round(fuelConsumption, 1); }}
+    public float FuelConsumption { get { return (float)System.Math.Round(fuelConsumption, 1); }}
     public float FuelConsumptionPrecise { get { return (float)System.Math.Round(fuelConsumptionPrecise, 1); }}
     public float FuelConsumptionMultiplier { get { return fuelConsumptionMultiplier; }}
 

@@ -21,7 +21,7 @@ public class DrivingTests
         Assert.True(car.particleExhaust.emission.rate.constantMax >= 1f);
         Assert.Equal(1f, dash.panel.alpha);
         Assert.Equal("1", dash.labelGear.text);
-        Assert.Equal(car.FuelConsupmtion.ToString(), dash.labelFuelcons.text);
+        Assert.Equal(car.FuelConsumption.ToString(), dash.labelFuelcons.text);
         Assert.Equal(PlayerProfile.Instance.DistanceCurrent + "m", dash.labelDistance.text);
 
         // off the optimal revs the gear's multiplier burns more and the puffs grow
@@ -29,11 +29,11 @@ public class DrivingTests
         Game.Frames(60);
         VehicleGearboxGear gear = car.Gearbox.CurrentGear;
         Assert.False(car.Engine.HasOptimalRpm());
-        Assert.Equal(gear.FuelConsMax * gear.FuelConsMultiplier, car.FuelConsupmtion);
+        Assert.Equal(gear.FuelConsMax * gear.FuelConsMultiplier, car.FuelConsumption);
         Assert.Equal(1.3f, car.particleExhaust.startSize);
         float fuel = car.Fuel;
         Game.Frames(60);
-        Assert.Equal(fuel - car.FuelConsupmtion * 0.2f, car.Fuel, 2);
+        Assert.Equal(fuel - car.FuelConsumption * 0.2f, car.Fuel, 2);
 
         // below the rest value is the brake; released, the slider springs back
         Game.Pedal(0.1f);

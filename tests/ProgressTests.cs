@@ -9,14 +9,14 @@ public class ProgressTests
     public void PickedUpCoinsCountOnTheDashboardAndPayForFuel()
     {
         Game.New();
-        UnlockController.Instance.coinPickedUpTotoal = 0;
+        UnlockController.Instance.coinPickedUpTotal = 0;
         Drive();
         Coin(6f);
         Coin(9f);
         Assert.True(Game.Until(() => PlayerProfile.Instance.Coins == 2, 120));
         Game.Frames(1);
         Assert.Equal("2", Game.Car.GetComponentInChildren<UIArmature>().labelCoins.text);
-        Assert.Equal(2, UnlockController.Instance.coinPickedUpTotoal);
+        Assert.Equal(2, UnlockController.Instance.coinPickedUpTotal);
         Assert.Equal(2, CryptoPlayerPrefs.GetInt("coins_picked_up_total", 0));
 
         int done = 0;
@@ -40,8 +40,8 @@ public class ProgressTests
 
         GameController.Instance._OnButtonResetGame();
         Assert.Equal(0, PlayerProfile.Instance.Coins);
-        Assert.Equal(2, UnlockController.Instance.coinPickedUpTotoal);
-        UnlockController.Instance.coinPickedUpTotoal = 0;
+        Assert.Equal(2, UnlockController.Instance.coinPickedUpTotal);
+        UnlockController.Instance.coinPickedUpTotal = 0;
     }
 
     [Fact]
@@ -90,7 +90,7 @@ public class ProgressTests
         int required = unlock.requiredDistance;
         unlock.requiredDistance = 12;
         unlock.distanceOneLaneRecord = 0;
-        unlock.coinPickedUpTotoal = unlock.requiredCoins - 1;
+        unlock.coinPickedUpTotal = unlock.requiredCoins - 1;
         List<string> hints = new List<string>();
         EventManager.EhdlHint handler = k => { if (k == "hint_truck" || k == "hint_porsche") hints.Add(k); };
         EventManager.EventShowHint += handler;
@@ -111,7 +111,7 @@ public class ProgressTests
             Assert.Equal(TextManager.Get("hint_truck"), HintController.Instance.labelHintText.text);
             Coin(6f);
             Coin(9f);
-            Assert.True(Game.Until(() => unlock.coinPickedUpTotoal == unlock.requiredCoins + 1, 120));
+            Assert.True(Game.Until(() => unlock.coinPickedUpTotal == unlock.requiredCoins + 1, 120));
             Game.Frames(30);
             Assert.Equal(new[] { "hint_truck", "hint_porsche" }, hints);
         }
@@ -120,7 +120,7 @@ public class ProgressTests
             EventManager.EventShowHint -= handler;
             unlock.requiredDistance = required;
             unlock.distanceOneLaneRecord = 0;
-            unlock.coinPickedUpTotoal = 0;
+            unlock.coinPickedUpTotal = 0;
         }
     }
 
@@ -130,7 +130,7 @@ public class ProgressTests
         Game.New();
         GameController game = GameController.Instance;
         UICarSelection selection = Object.FindObjectOfType<UICarSelection>();
-        UnlockController.Instance.coinPickedUpTotoal = UnlockController.Instance.requiredCoins;
+        UnlockController.Instance.coinPickedUpTotal = UnlockController.Instance.requiredCoins;
         UnlockController.Instance.distanceOneLaneRecord = 0;
         int switches = 0;
         EventManager.Ehdl handler = () => switches++;
@@ -176,14 +176,14 @@ public class ProgressTests
         finally
         {
             EventManager.EventVehicleSwitched -= handler;
-            UnlockController.Instance.coinPickedUpTotoal = 0;
+            UnlockController.Instance.coinPickedUpTotal = 0;
             if (Game.Car.name != "Combi")
             {
                 game.curVehicle = 0;
                 foreach (GameObject car in game.aryVehicles)
                     car.SetActive(car.name == "Combi");
                 game.playerVehicle = game.aryVehicles[0].GetComponent<PlayerVehicle>();
-                EventManager.Call_EventVehcileSwitched();
+                EventManager.Call_EventVehicleSwitched();
                 CameraController.Instance.ReverseSelection();
             }
             game._OnButtonResetGame();
