@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Audio clip manager.
-/// Creates a valid path for a given key. Stores the path information and loaded prefabs for later use.
+/// Creates a valid path for a given key. Stores the path information and loaded clips for later use.
 /// </summary>
 public class AudioClipManager : MonoBehaviour
 {
@@ -21,10 +21,10 @@ public class AudioClipManager : MonoBehaviour
     /// Clips already loaded, by key. A key whose load returned null is stored as null and is not
     /// loaded again.
     /// </summary>
-    protected static Dictionary<string, AudioClip> prefabs = new Dictionary<string, AudioClip>();
+    protected static Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
 
     /// <summary>
-    /// Init prefab paths for each prefab based on categories.
+    /// Init clip paths for each clip based on categories.
     /// </summary>
     private static void Init()
     {
@@ -72,23 +72,23 @@ public class AudioClipManager : MonoBehaviour
     /// <summary>
     /// Add the paths to the dictionary.
     /// </summary>
-    /// <param name="pkey">Prefab key.</param>
-    /// <param name="ppath">Prefab path.</param>
+    /// <param name="pkey">Clip key.</param>
+    /// <param name="ppath">Clip path.</param>
     protected static void Add(string pkey, string ppath)
     {
         // Keys are stored in lower case. Get does not lower-case its argument, so callers must
         // pass keys in lower case, as Init does.
-        string _prefabKey = pkey.ToLower();
-        string _prefabPath = ppath;
+        string _clipKey = pkey.ToLower();
+        string _clipPath = ppath;
 
         if (!paths.ContainsKey(pkey))
         {
-			paths.Add(_prefabKey, _prefabPath);
+			paths.Add(_clipKey, _clipPath);
 		}
         else
         {
 			// A key that is already defined keeps its first path; the later one is only logged.
-			Debug.LogError("Path with key [" + _prefabKey + "] already defined");
+			Debug.LogError("Path with key [" + _clipKey + "] already defined");
 		}
     }
 
@@ -105,16 +105,16 @@ public class AudioClipManager : MonoBehaviour
 
         AudioClip _clip = null;
 
-        if (prefabs.ContainsKey(pkey))
+        if (clips.ContainsKey(pkey))
         {
-            prefabs.TryGetValue(pkey, out _clip);
+            clips.TryGetValue(pkey, out _clip);
         }
         else
         {
             // An unknown key logs an error in GetPath and loads from an empty path. The result,
             // null or not, is cached under the key.
             _clip = Resources.Load(GetPath(pkey), typeof(AudioClip)) as AudioClip;
-            prefabs.Add(pkey, _clip);
+            clips.Add(pkey, _clip);
         }
 
         return _clip;
@@ -123,21 +123,21 @@ public class AudioClipManager : MonoBehaviour
     /// <summary>
     /// Path to resource from given key.
     /// </summary>
-    /// <param name="pkey">Prefab Key.</param>
+    /// <param name="pkey">Clip key.</param>
     protected static string GetPath(string pkey)
     {
         // An unknown key returns an empty string, not null, after logging.
-        string _prefabPath = string.Empty;
+        string _clipPath = string.Empty;
 
         if (paths.ContainsKey(pkey))
         {
-			paths.TryGetValue(pkey, out _prefabPath);
+			paths.TryGetValue(pkey, out _clipPath);
 		}
         else
         {
 			Debug.LogError("Cannot find path with key [" + pkey + "]");
 		}
 
-        return _prefabPath;
+        return _clipPath;
     }
 }

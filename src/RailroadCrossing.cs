@@ -77,22 +77,22 @@ public class RailroadCrossing : ChallengeAsset {
     }
 
     IEnumerator SpawnTrain() {
-        GameObject obj = null;
+        GameObject trainElement = null;
 
-        if (ObjectPoolManager.Instance.Get("railroad_locomotive", out obj, spawnReference.position,
+        if (ObjectPoolManager.Instance.Get("railroad_locomotive", out trainElement, spawnReference.position,
                 spawnReference.rotation, transform)) {
-            trainElements.Add(obj);
-            StartCoroutine(DespawnTrainElement(obj));
+            trainElements.Add(trainElement);
+            StartCoroutine(DespawnTrainElement(trainElement));
         }
 
         yield return new WaitForSeconds(.14f);
 
         while (isEnabled && isActive) {
             yield return new WaitForSeconds(.345f);
-            if (ObjectPoolManager.Instance.Get("railroad_wagon", out obj, spawnReference.position,
+            if (ObjectPoolManager.Instance.Get("railroad_wagon", out trainElement, spawnReference.position,
                     spawnReference.rotation, transform)) {
-                trainElements.Add(obj);
-                StartCoroutine(DespawnTrainElement(obj));
+                trainElements.Add(trainElement);
+                StartCoroutine(DespawnTrainElement(trainElement));
             }
         }
     }

@@ -35,7 +35,7 @@ public class SocialController : MonoBehaviour
     private const string WEB_URL_TWITTER_DRADELIX = "http://www.twitter.com/dradelix";
 
     private const string PACKAGE_NAME_FACEBOOK = "com.facebook.katana";
-    private const string PACKAGE_NAME_ANDROID = "com.twitter.android";
+    private const string PACKAGE_NAME_TWITTER = "com.twitter.android";
     #endregion
 
     private int gamesPlayed;
@@ -162,12 +162,12 @@ public class SocialController : MonoBehaviour
 
     public void OpenTwitterDradelix()
     {
-        OpenAppUrl(APP_URL_TWITTER_DRADELIX, WEB_URL_TWITTER_DRADELIX, PACKAGE_NAME_ANDROID);
+        OpenAppUrl(APP_URL_TWITTER_DRADELIX, WEB_URL_TWITTER_DRADELIX, PACKAGE_NAME_TWITTER);
     }
 
     void OpenTwitterTalrivex()
     {
-        OpenAppUrl(string.Empty, WEB_URL_TWITTER_ECODRIVER, PACKAGE_NAME_ANDROID);
+        OpenAppUrl(string.Empty, WEB_URL_TWITTER_ECODRIVER, PACKAGE_NAME_TWITTER);
     }
 
     /// <summary>

@@ -219,10 +219,10 @@ public class TrackFollower : MonoBehaviour, IFastPoolItemExt {
 				else
 						speed = Mathf.Lerp(speed, 0, topSpeed*Time.deltaTime);
 
-				float pos = NormalizeSpeed(speed, bezier.length);
+				float bezierSpeed = NormalizeSpeed(speed, bezier.length);
 
 				bezierTimeLast = bezierTime;
-				bezierTime = Mathf.MoveTowards(bezierTime, 1.0f, pos*Time.deltaTime);
+				bezierTime = Mathf.MoveTowards(bezierTime, 1.0f, bezierSpeed*Time.deltaTime);
 				bezierPosition = bezier.GetPoint(bezierTime);
 				bezierPositionLast = bezier.GetPoint(bezierTimeLast);
 	

@@ -161,7 +161,7 @@ public class TrafficController : MonoBehaviour
 
         
 
-        int vehicleSO = vehicleTypes[randomIndex];
+        int vehiclePoolId = vehicleTypes[randomIndex];
 
         // Spawns at the start of the second-to-last street element, so at least two elements must
         // exist.
@@ -180,7 +180,7 @@ public class TrafficController : MonoBehaviour
 
         }
 
-        GameObject vehicleObject = FastPoolManager.FastInstantiate(vehicleSO, Vector3.zero, Quaternion.identity, null);
+        GameObject vehicleObject = FastPoolManager.FastInstantiate(vehiclePoolId, Vector3.zero, Quaternion.identity, null);
 
         if (vehicleObject != null)
         {
@@ -199,7 +199,7 @@ public class TrafficController : MonoBehaviour
 
             trackFollower.Init(track);
 			// Tractors always take the right lane; other vehicles choose randomly.
-			if (vehicleSO == FastPoolTools.ID_TRAFFIC_VEHICLE_TRACTOR)
+			if (vehiclePoolId == FastPoolTools.ID_TRAFFIC_VEHICLE_TRACTOR)
 			{
 				trackFollower.SetLaneRight();
 			}
@@ -212,7 +212,7 @@ public class TrafficController : MonoBehaviour
 		}
 		else {
 
-            Debug.LogError("No instance of a vehicle in FastPoolManager with Key: " + vehicleSO);
+            Debug.LogError("No instance of a vehicle in FastPoolManager with Key: " + vehiclePoolId);
 
         }
 

@@ -98,13 +98,13 @@ public class TrafficVehicleCollider : MonoBehaviour {
 				trafficVehicle.SetActive(false);
 			}
 			if(_trafficObstacle != null && !_trafficObstacle.isChallengeObstacle && _trafficObstacle.GetComponentInParent<TrackFollower>() != null){
-				float _topSpeed = _trafficObstacle.GetComponentInParent<TrackFollower>().Speed;
+				float _leadSpeed = _trafficObstacle.GetComponentInParent<TrackFollower>().Speed;
 				// The follower drops to 2 below the car ahead, so a car ahead at 10 gives 8. At a
 				// lead speed of 2 or less, or when the lead is faster than this car's top speed,
 				// the follower stops instead.
-				if(trafficVehicle.trackFollower.TopSpeed >= _topSpeed && _topSpeed > 2){
+				if(trafficVehicle.trackFollower.TopSpeed >= _leadSpeed && _leadSpeed > 2){
 					trafficVehicle.SetActive(true);
-					trafficVehicle.trackFollower.Speed = _topSpeed - 2;
+					trafficVehicle.trackFollower.Speed = _leadSpeed - 2;
 				}else{
 					trafficVehicle.SetActive(false);
 				}

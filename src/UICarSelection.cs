@@ -98,8 +98,8 @@ public class UICarSelection : UIBase {
 	/// distance record. A name not listed here leaves the previous lock state.
 	/// </summary>
 	private void CheckLock(){
-		int _coinsX = UnlockController.Instance.coinPickedUpTotal;
-		int _distanceX = UnlockController.Instance.distanceOneLaneRecord;
+		int _coinsPickedUp = UnlockController.Instance.coinPickedUpTotal;
+		int _distanceRecord = UnlockController.Instance.distanceOneLaneRecord;
 		int _coins = UnlockController.Instance.requiredCoins;
 		int _distance = UnlockController.Instance.requiredDistance;
 		labelHeader.text = TextManager.Get("vehicle_selection_header");
@@ -108,16 +108,16 @@ public class UICarSelection : UIBase {
 			Unlock();
 			break;
 		case "Porsche":
-			if(_coinsX < _coins){
-				labelIUnlockInstruction.text = TextManager.Get("porsche_unlock_instruction_pt1")+_coins+TextManager.Get("porsche_unlock_instruction_pt2")+_coinsX+TextManager.Get("porsche_unlock_instruction_pt3");
+			if(_coinsPickedUp < _coins){
+				labelIUnlockInstruction.text = TextManager.Get("porsche_unlock_instruction_pt1")+_coins+TextManager.Get("porsche_unlock_instruction_pt2")+_coinsPickedUp+TextManager.Get("porsche_unlock_instruction_pt3");
 				Lock();
 			}else{
 				Unlock();
 			}
 			break;
 		case "Truck":
-			if(_distanceX < _distance){
-				labelIUnlockInstruction.text = TextManager.Get("truck_unlock_instruction_pt1")+_distance+"m"+TextManager.Get("truck_unlock_instruction_pt2")+_distanceX+"m";
+			if(_distanceRecord < _distance){
+				labelIUnlockInstruction.text = TextManager.Get("truck_unlock_instruction_pt1")+_distance+"m"+TextManager.Get("truck_unlock_instruction_pt2")+_distanceRecord+"m";
 				Lock();
 			}else{
 				Unlock();

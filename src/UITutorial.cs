@@ -119,7 +119,7 @@ public class UITutorial : UIBase
         // Text keys are built from the step number, for example "tutorial_title_3".
         title.text = TextManager.Get(TITLEBASE + currentStep);
 
-        string i = currentStep.ToString();
+        string step = currentStep.ToString();
 
         // Both label arrays are indexed together and must have the same length; indices 0 to 3 are
         // filled on step 7.
@@ -142,13 +142,13 @@ public class UITutorial : UIBase
 
 				// The texture must exist under Resources/Tutorial as BildKeyN or BildN.
 				objTutorialImage.GetComponent<UITexture>().mainTexture =
-						Resources.Load("Tutorial/BildKey" + i) as Texture;
+						Resources.Load("Tutorial/BildKey" + step) as Texture;
 		} 
 		else 
 		{
 				instructions.text = TextManager.Get(INSTRUCTIONBASE + currentStep);
 				objTutorialImage.GetComponent<UITexture>().mainTexture =
-                    Resources.Load("Tutorial/Bild" + i) as Texture;
+                    Resources.Load("Tutorial/Bild" + step) as Texture;
 		}
 
         if (currentStep == 7)
@@ -267,8 +267,8 @@ public class UITutorial : UIBase
         {
             // Slides the image fully off screen opposite to the direction of travel; UpdateView
             // then runs when the tween finishes.
-            Vector3 y = new Vector3(posXoutOfCamTutorialImg * -dir, objTutorialImage.transform.localPosition.y, objTutorialImage.transform.localPosition.z);
-            TweenPosition twP = TweenPosition.Begin(objTutorialImage.gameObject, tweenTime, y);
+            Vector3 outPosition = new Vector3(posXoutOfCamTutorialImg * -dir, objTutorialImage.transform.localPosition.y, objTutorialImage.transform.localPosition.z);
+            TweenPosition twP = TweenPosition.Begin(objTutorialImage.gameObject, tweenTime, outPosition);
             /// Add inital from position to not transit from last tween position
             twP.from = objTutorialImage.transform.localPosition;
 
@@ -336,12 +336,12 @@ public class UITutorial : UIBase
 
                     /// when a finger is moving, move TutorialImage 
                     case TouchPhase.Moved:
-                        foreach (var MouseOrTouch in UICamera.activeTouches)
+                        foreach (var mouseOrTouch in UICamera.activeTouches)
                         {
-                            if (MouseOrTouch.dragStarted == true)
+                            if (mouseOrTouch.dragStarted == true)
                             {
 							// The image follows the drag horizontally only.
-							objTutorialImage.transform.localPosition += new Vector3(MouseOrTouch.delta.x, 0, 0);
+							objTutorialImage.transform.localPosition += new Vector3(mouseOrTouch.delta.x, 0, 0);
 							}
 						}
 

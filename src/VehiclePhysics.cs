@@ -138,8 +138,8 @@ public class VehiclePhysics : MonoBehaviour {
 						Vector3 crossLocalUps = Vector3.Cross(zup, hitup);
 						// The sign of the cross product's local x gives the direction of the
 						// slope.
-						int m = (crossLocalUps.x < 0) ? -1 : 1;
-						streetAngle *= m;
+						int sign = (crossLocalUps.x < 0) ? -1 : 1;
+						streetAngle *= sign;
 				}
 
 
