@@ -3,14 +3,6 @@ using UnityEngine.SceneManagement;
 
 public class LoadLevelOne : MonoBehaviour
 {
-
-
-    public LoadLevelOne()
-    {
-
-
-    }
-
     // Use this for initialization
     void Start()
     {

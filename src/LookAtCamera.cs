@@ -18,7 +18,7 @@ public class LookAtCamera : MonoBehaviour
         // Set transform variables
         t = transform;
         // Needs CameraController to exist before this Start runs.
-        target = CameraController.Instance.cam.gameObject.transform;
+        target = CameraController.Instance.cam.transform;
         
 	}
 	

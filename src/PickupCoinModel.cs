@@ -4,10 +4,6 @@ public class PickupCoinModel : MonoBehaviour {
 
 	public Animator animator;
 
-	public PickupCoinModel () {
-	
-	}
-
 	public void PlayAnimation (string pstateName) {
 
 		animator.Play(pstateName);

@@ -109,7 +109,7 @@ public class PlayerCollider : MonoBehaviour {
         ObjectPoolManager.Instance.Return(packagePowerUp);
         packagePowerUp.transform.localScale = Vector3.one;
         packagePowerUp.GetComponent<MeshRenderer>().material.color = new Color(1, 1, 1, 1);
-        LeanTween.alpha(packagePowerUp.gameObject, 1, 0);
+        LeanTween.alpha(packagePowerUp, 1, 0);
 
     }
 

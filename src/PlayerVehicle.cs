@@ -418,7 +418,7 @@ public class PlayerVehicle : Vehicle
     {
         if (engine.State == VehicleEngineState.Running)
         {
-            paudioSource.pitch = 0.5f + engine.RpmFactor / 1;
+            paudioSource.pitch = 0.5f + engine.RpmFactor;
         }
         if (engine.State == VehicleEngineState.Dead)
         {

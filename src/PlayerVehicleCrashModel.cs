@@ -27,8 +27,8 @@ public class PlayerVehicleCrashModel : MonoBehaviour
 				for(int i = 0; carParts.Count > i; i++)
 				{
 						carParts[i].gameObject.SetActive(false);
-						posLocalParts[i] = carParts[i].transform.localPosition;
-						rotationLocalParts[i] = carParts[i].transform.localRotation;
+						posLocalParts[i] = carParts[i].localPosition;
+						rotationLocalParts[i] = carParts[i].localRotation;
 				}
 		}
 

@@ -76,7 +76,7 @@ public class TerrainElementStatic : MonoBehaviour
         bool createModel = false;
         // The "left_model" child marks a model that already has its copies, so selecting a pooled
         // piece again does not clone again.
-        if (_model.transform.Find("left_model") == null)
+        if (_model.Find("left_model") == null)
         {
             createModel = true;
         }
@@ -90,8 +90,8 @@ public class TerrainElementStatic : MonoBehaviour
         if (createModel)
         {
             // The clones are made before they are attached, so they do not copy each other.
-            goModelLeft = GameObject.Instantiate(_model.gameObject) as GameObject;
-            goModelRight = GameObject.Instantiate(_model.gameObject) as GameObject;
+            goModelLeft = GameObject.Instantiate(_model.gameObject);
+            goModelRight = GameObject.Instantiate(_model.gameObject);
             goModelLeft.transform.parent = _model;
             goModelRight.transform.parent = _model;
             goModelLeft.name = "left_model";

@@ -257,7 +257,7 @@ public class VehicleEngine : MonoBehaviour {
 		// A floor of 0.2 lets an idle engine still pick up revs. Higher gears (larger ratio)
 		// accelerate more slowly.
 		float tmpRpmFactorAccel = tmpOptimalTorqueMultiplier *
-                              Mathf.Max(0.2f, rpmFactor / 1.0f);
+                              Mathf.Max(0.2f, rpmFactor);
 
     if (vehicle.VehiclePhysics != null && vehicle.VehiclePhysics.OnGround) {
       // On a slope the reachable throttle target falls by angle/90 * gear * 0.17, e.g. 45 degrees
