@@ -83,7 +83,7 @@ public class AchievementController : MonoBehaviour
     /// </summary>
     void HandleEventGearShiftUp(VehicleGearboxGear pgear)
     {
-        // fast shifer achievement
+        // fast shifter achievement
         if (pgear.Id == 1 && distanceOnFirstGear <= 2)
         {
             GameCenterController.Instance.UnlockAchievement(AchievementController.ACHIEVEMENT_FAST_SHIFTER);

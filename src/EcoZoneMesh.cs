@@ -63,7 +63,7 @@ public class EcoZoneMesh : GeneratedMesh
 		width = 3.7f;
 		
 		// Clamps keep 0 <= startTime <= endTime <= 1. For example, start 0.8 and end 0.5 give
-		// start 0.5 and end 0.5.
+		// start 0.5 and end 0.8.
 		startTime = Mathf.Clamp( pstartTime, 0.0f, pendTime);
 		endTime = Mathf.Clamp( pendTime, pstartTime, 1.0f);
 		

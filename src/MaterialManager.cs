@@ -62,7 +62,7 @@ public class MaterialManager : MonoBehaviour
 	/// Gets the material.
 	/// </summary>
 	/// <returns>The material.</returns>
-	/// <param name="pkey">Mateerial pkey.</param>
+	/// <param name="pkey">Material pkey.</param>
 	/// <param name="pcopy">Returns a copy or the original asset.</param>
 	public static Material Get(string pkey, bool pcopy)
 	{
@@ -86,7 +86,7 @@ public class MaterialManager : MonoBehaviour
 	/// Gets the material.
 	/// </summary>
 	/// <returns>The material.</returns>
-	/// <param name="pkey">Mateerial pkey.</param>
+	/// <param name="pkey">Material pkey.</param>
 	public static Material Get(string pkey)
 	{
 		// Returns the shared asset. Changes to it affect every object that uses the same key.

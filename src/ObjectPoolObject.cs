@@ -22,7 +22,7 @@ public class ObjectPoolObject : MonoBehaviour
 	public bool inUse = false;
     
 	/// <summary>
-	/// Initialize this poolobject with paramaters.
+	/// Initialize this poolobject with parameters.
 	/// </summary>
 	/// <param name="pkey">Pkey.</param>
 	/// <param name="pgameObject">Pgame object.</param>

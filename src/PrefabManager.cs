@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Prefab manager.
-/// Creates a valid path for a given key. Stores the pat information and loaded prefabs for later use.
+/// Creates a valid path for a given key. Stores the path information and loaded prefabs for later use.
 /// </summary>
 public class PrefabManager : MonoBehaviour
 {

@@ -117,7 +117,7 @@ public class TrackTests
     }
 
     /// <summary>
-    /// Relies on the reported mend: the power-up hangs under its street piece, which gives it back
+    /// The power-up hangs under its street piece, which gives it back
     /// only while it is still its own.
     /// </summary>
     [Fact]
